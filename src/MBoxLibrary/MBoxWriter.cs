@@ -224,8 +224,8 @@ namespace MBoxLibrary
             }
             finally
             {
-                // Runs even when oMail is still null if the COM object could not be created.
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(oMail);
+                // Only a COM object is released; any other mail object is left to the collector.
+                if (System.Runtime.InteropServices.Marshal.IsComObject(oMail)) { System.Runtime.InteropServices.Marshal.ReleaseComObject(oMail); }
                 //Free up dll references
                 if (oMail != null) { oMail = null; }
                 sMailData = null;

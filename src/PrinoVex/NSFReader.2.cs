@@ -43,7 +43,7 @@ namespace PrinoVex
                 // array. One missing or empty item therefore drops the whole contact through the
                 // catch.
                 string contactTitle = ReadFirstItemText(contactsDoc, 17092);
-                string contactAttribute = readAttribute(contactsDoc, EncodedStrings.Get(17112));
+                string contactAttribute = readMailAttribute(contactsDoc, EncodedStrings.Get(17112));
                 string[] firstFields = ReadFirstItemTexts(contactsDoc, 17124, 17136, 17162, 17204, 17264);
                 DateTime firstDate = ReadContactDate(contactsDoc, 17298, 17324, 17350);
                 string[] secondFields = ReadFirstItemTexts(contactsDoc, 17376, 17410);
@@ -217,7 +217,7 @@ namespace PrinoVex
                 {
                     // Convert.ToDateTime accepts both DateTime values and parseable text.
                     // Unparseable text throws.
-                    date = Convert.ToDateTime(ReadFirstItem(document, valueKey));
+                    date = System.Convert.ToDateTime(ReadFirstItem(document, valueKey));
                 }
                 else
                 {

@@ -1,5 +1,4 @@
 using Domino;
-using Redemption;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -113,7 +112,8 @@ namespace PrinoVex
                         string parentNodeName = childNode.ParentNode.Name.ToLower();
                         if (parentNodeName.ToLower() == "section" || parentNodeName.ToLower() == "text" || parentNodeName.ToLower() == "target" || parentNodeName.ToLower() == "data")
                         {
-                            if (childNode.Value != null || childNode.Value != "")
+                            // An element's data is its InnerText; its Value is always null.
+                            if (childNode.InnerText != null || childNode.InnerText != "")
                             {
                                 // The counter is an instance field and is never reset here, so
                                 // file names stay unique across every document this reader
@@ -121,7 +121,7 @@ namespace PrinoVex
                                 // is saved as "lotus_inline_3_text", with no extension.
                                 m_InlineImgCnt++;
                                 string strFile = "lotus_inline_" + m_InlineImgCnt.ToString() + "_" + parentNodeName;
-                                str_ImageData = childNode.Value;
+                                str_ImageData = childNode.InnerText;
                                 Image img = Base64ToImage(str_ImageData);
                                 try
                                 {
@@ -180,7 +180,7 @@ namespace PrinoVex
             try
             {
                 // Convert Base64 String to byte[]
-                byte[] imageBytes = Convert.FromBase64String(base64String);
+                byte[] imageBytes = System.Convert.FromBase64String(base64String);
                 MemoryStream ms = new MemoryStream(imageBytes, 0, imageBytes.Length);
                 // Convert byte[] to Image
                 ms.Write(imageBytes, 0, imageBytes.Length);

@@ -36,10 +36,10 @@ namespace PrinoVex
 
                 // get noteid of notesDoc object
                 string id = notesDoc.NoteID;
-                string strRecieverEmailId = readAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40588));    // read receiver email id
+                string strRecieverEmailId = readMailAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40588));    // read receiver email id
                 string strSenderEmailId = CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40600);
-                string attachpath = readAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40624));
-                string subject = readAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40642));
+                string attachpath = readMailAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40624));
+                string subject = readMailAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40642));
                 string recipients = null;
 
                 string p_strReciever = null;
@@ -102,7 +102,7 @@ namespace PrinoVex
                                     recipients = recipients.TrimEnd(';');
                             }
                             else
-                                recipients = readAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40844));
+                                recipients = readMailAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40844));
                         }
                     }
                     else if (((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40868))).Length > 0)
@@ -123,7 +123,7 @@ namespace PrinoVex
                                 recipients = recipients.TrimEnd(';');
                         }
                         else
-                            recipients = readAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40982));
+                            recipients = readMailAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40982));
                     }
                     else
                         recipients = "";
@@ -182,7 +182,7 @@ namespace PrinoVex
                                     bccs = bccs.TrimEnd(';');
                             }
                             else
-                                bccs = readAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41228));
+                                bccs = readMailAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41228));
                         }
                     }
                     else if (((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41252))).Length > 0)
@@ -203,7 +203,7 @@ namespace PrinoVex
                                 bccs = bccs.TrimEnd(';');
                         }
                         else
-                            bccs = readAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41366));
+                            bccs = readMailAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41366));
                     }
                     else
                         bccs = "";
@@ -243,7 +243,7 @@ namespace PrinoVex
                                 hideattendees = "";
                         }
                         else
-                            hideattendees = readAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41538));
+                            hideattendees = readMailAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41538));
                     }
                     else
                         hideattendees = "";
@@ -309,6 +309,29 @@ namespace PrinoVex
                 // Any failure for this entry is logged and swallowed, so a caller processing many
                 // entries moves on to the next one.
                 ExceptionLogger.LogError(m_ClassName, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41838), ex);
+            }
+        }
+
+        /// <summary>
+        /// Exports one journal entry, read as a calendar entry is, with its attachments when it
+        /// has them, into the journal's folder.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void accessJournalDocument(string p_AttachmentPath, NotesDocument notesDoc, string f_strFolderName, string p_DestFolderPath, int iIndex)
+        {
+            try
+            {
+                string subject = readMailAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40624));
+                string body = readMailAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40588));
+                System.Collections.ArrayList ArrayAttachments = null;
+                if (notesDoc.HasItem(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41794)))
+                    ArrayAttachments = this.getMailAttachments(notesDoc, f_strFolderName, p_AttachmentPath, subject);
+
+                exportToEml("", (DateTime)notesDoc.Created, "", "", "", "", "", subject, body, "", notesDoc.IsDeleted, ArrayAttachments, p_DestFolderPath, iIndex, notesDoc.NoteID, f_strFolderName, f_strFolderName, MessageClassNSF.DestinationPath);
+            }
+            catch (Exception ex)
+            {
+                ExceptionLogger.LogError(m_ClassName, "accessJournalDocument", ex);
             }
         }
         #endregion

@@ -1,17 +1,13 @@
 using System;
 using System.IO;
 using System.Collections;
-using PrinoVex.Converter;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Data.OleDb;
 using System.Security;
 using PrinoVex.Gadgets;
-using PrinoVex.Gadgets.Config;
 using System.Reflection.Emit;
-using PrinoVex.Converters.MSGConverter;
-using Redemption;
 using Microsoft.Win32;
 
 namespace PrinoVex
@@ -42,12 +38,18 @@ namespace PrinoVex
 
         public delegate void OnGetCount(string filePath, int Count);
         public event OnGetCount GetCountEvent;
+        public delegate void EmailGetCount(int intEmailCount);
         public event EmailGetCount EmailCountEvent;
         public delegate void FolderGetCount(int intFolderCount);
         public event FolderGetCount FolderCountEvent;
 
         public delegate void CurrentFolderPath(string currFolderPath);
         public event CurrentFolderPath FolderPathEvent;     
+
+        // The export raises the events above under these names.
+        private FolderGetCount onFolderCountChange { get { return FolderCountEvent; } }
+        private EmailGetCount onEmlCountChange { get { return EmailCountEvent; } }
+        private CurrentFolderPath m_ProgressReport { get { return FolderPathEvent; } }
  
         public NSFReader()
         {
@@ -137,6 +139,8 @@ namespace PrinoVex
                             accessContactsView(p_AttachmentPath, DestFolderPath);
                         }
                     }
+                    // Saves the mbox still open after the last export.
+                    if (mboxLibOb != null) mboxLibOb.SaveMBox();
                 }
                 else
                 {
@@ -335,5 +339,58 @@ namespace PrinoVex
             }
         }
         #endregion
+
+        /// <summary>
+        /// Creates the folder when it is not there yet.
+        /// </summary>
+        private void createFolder(string p_strFolderPath)
+        {
+            try
+            {
+                if (!Directory.Exists(p_strFolderPath))
+                {
+                    Directory.CreateDirectory(p_strFolderPath);
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionLogger.LogError(m_ClassName, "createFolder : " + p_strFolderPath, ex);
+            }
+        }
+
+        /// <summary>
+        /// The installed Lotus Notes version from the registry; "" when there is none.
+        /// </summary>
+        private string readRegistry()
+        {
+            try
+            {
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Lotus\Notes"))
+                {
+                    object version = key == null ? null : key.GetValue("Version");
+                    return version == null ? "" : version.ToString();
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionLogger.LogError(m_ClassName, "readRegistry", ex);
+                return "";
+            }
+        }
+
+        /// <summary>
+        /// Creates the Notes session that opens the databases.
+        /// </summary>
+        private void loadDominoAssembly()
+        {
+            try
+            {
+                m_LotesNotesSession = new Domino.NotesSession();
+            }
+            catch (Exception ex)
+            {
+                ExceptionLogger.LogError(m_ClassName, "loadDominoAssembly", ex);
+            }
+        }
     }
 }
