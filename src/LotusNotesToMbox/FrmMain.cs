@@ -6,6 +6,7 @@ using PrinoVex.UIFramework;
 using System.Diagnostics;
 using LotusNotesToMbox;
 using LotusNotesToMbox.Common;
+using PrinoVex;
 
 namespace LotusNotesToMbox
 {

@@ -7,9 +7,9 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Threading;
 using PrinoVex;
+using Gadgets = PrinoVex.Gadgets;
 using LotusNotesToMbox.Common;
 using log4net;
-using LotusNotesToMbox.Reports;
 using System.Configuration;
 
 namespace LotusNotesToMbox.Controls
@@ -601,8 +601,8 @@ namespace LotusNotesToMbox.Controls
                 m_siNumBusy = dgvNsfFile.RowCount;
 
                 // The option list is a field and is not cleared, so each new export adds one more
-                // "EML" entry.
-                m_strMigrationOption.Add("EML");
+                // "EMAIL" entry.
+                m_strMigrationOption.Add("EMAIL");
 
                 for (int intForLoopNSFFileCnt = 0; intForLoopNSFFileCnt < dgvNsfFile.RowCount; intForLoopNSFFileCnt++)
                 {
@@ -702,10 +702,10 @@ namespace LotusNotesToMbox.Controls
                     string p_strDestPathToSave = data.m_DestPath;
                     NSFReader objNSFReader = data.m_objNSFReader;
 
-                    // Takes the file name between the last backslash and the last dot, for example
-                    // "C:\data\Mail.nsf" gives "Mail". With no dot, Remove(-1) throws; the catch
+                    // Takes the file name between the last directory separator and the last dot, for
+                    // example "C:\data\Mail.nsf" gives "Mail". With no dot, Remove(-1) throws; the catch
                     // below shows the message, and finally still decrements the count.
-                    int i = p_strNsfFilePath.LastIndexOf('\\');
+                    int i = p_strNsfFilePath.LastIndexOf(Path.DirectorySeparatorChar);
                     string input = p_strNsfFilePath.Substring(i + 1);
                     int pos = input.LastIndexOf('.');
                     string r = input.Remove(pos);
