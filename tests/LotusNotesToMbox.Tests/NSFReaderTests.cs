@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using PrinoVex;
+using Xunit;
+using static LotusNotesToMbox.Tests.TestData;
+
+namespace LotusNotesToMbox.Tests
+{
+    public class NSFReaderTests
+    {
+        [Fact]
+        public void EmailExportsDefaultViewAndNestedFolderWithAttachmentAndReportsProgress()
+        {
+            string attachment = Item(27388, "text", "report.txt") + "<item name=\"$FILE\"><text>report.txt</text></item>"
+                + "<attachment name=\"report.txt\">" + Convert.ToBase64String(new byte[] { 104, 105 }) + "</attachment>";
+            string database = Database(Mail("8FA", "Quarterly report", attachment), Mail("8FE", "Lunch"), Mail("902", "Client notes"),
+                View("view", "(FolderInbox)", "8FA", "8FE"), View("folder", "Projects\\Clients", "902"));
+            NSFReader reader = new NSFReader();
+            List<int> folderCounts = new List<int>(), mailCounts = new List<int>();
+            List<string> folders = new List<string>();
+            reader.FolderCountEvent += folderCounts.Add;
+            reader.EmailCountEvent += mailCounts.Add;
+            reader.FolderPathEvent += folders.Add;
+
+            string[][] mboxes = MBoxes(Export(database, "EMAIL", reader));
+
+            Assert.Equal(new[] { ".mbox", "Clients.mbox" }, mboxes.Select(m => m[0]));
+            Assert.Equal(2, Messages(mboxes[0][1]));
+            Assert.Contains("Subject: Quarterly report", mboxes[0][1]);
+            Assert.Contains("filename=report.txt", mboxes[0][1]);
+            Assert.Contains("Subject: Lunch", mboxes[0][1]);
+            Assert.Contains("Subject: Client notes", mboxes[1][1]);
+            Assert.Equal(2, folderCounts.Last());
+            Assert.True(mailCounts.Last() >= 3);
+            Assert.Contains("FolderInbox", folders);
+        }
+
+        [Fact]
+        public void DemoVersionExportsFifteenMailsOfAFolder()
+        {
+            string[] ids = Enumerable.Range(0x900, 20).Select(i => i.ToString("X")).ToArray();
+            string database = Database(string.Concat(ids.Select(id => Mail(id, "Mail " + id))) + View("view", "(FolderInbox)", ids));
+
+            string[][] mboxes = MBoxes(Export(database, "EMAIL"));
+
+            Assert.Equal(15, Messages(mboxes.Single()[1]));
+        }
+
+        [Fact]
+        public void InlineImageOfTheBodyIsAttached()
+        {
+            string gif;
+            using (Bitmap bitmap = new Bitmap(2, 2))
+            using (MemoryStream stream = new MemoryStream())
+            {
+                bitmap.Save(stream, ImageFormat.Gif);
+                gif = Convert.ToBase64String(stream.ToArray());
+            }
+            string database = Database(Mail("8FA", "Picture", Item(27402, "number", "0") + Item("body", "text", "<gif>" + gif + "</gif>")),
+                View("view", "(FolderInbox)", "8FA"));
+
+            string mbox = MBoxes(Export(database, "EMAIL")).Single()[1];
+
+            Assert.Contains("filename=lotus_inline_1_text", mbox);
+        }
+
+        [Theory]
+        [InlineData("CONTACTS", "(Contacts)")]
+        [InlineData("CALENDAR", "($Calendar)")]
+        [InlineData("TO_DO", "($TodoByDate)")]
+        [InlineData("JOURNAL", "($Journal)")]
+        public void OtherViewsPutTheirEntriesIntoAnMBox(string option, string view)
+        {
+            // Every item the entry readers look up, named by its key and holding "v<key>"; the
+            // date items hold dates.
+            int[] dates = { 17350, 17472, 22000, 41596, 41626, 41656, 41686, 41716, 41746 };
+            string items = string.Concat(Enumerable.Range(17000, 5200).Concat(Enumerable.Range(40500, 1400))
+                .Select(key => dates.Contains(key) ? Item(key, "datetime", "2024-03-01T09:30:00") : Item(key, "text", "v" + key)));
+            string database = Database(Document("8FA", items), View("view", view, "8FA"));
+
+            string[][] mboxes = MBoxes(Export(database, option));
+
+            Assert.Equal(1, Messages(mboxes.Single()[1]));
+            Assert.Contains(option == "CONTACTS" ? "v17092" : "v40624", mboxes.Single()[1]);
+        }
+
+        [Fact]
+        public void AFileThatIsNotADatabaseIsReportedCorrupt()
+        {
+            string source = Path.Combine(NewFolder(), "notes.txt");
+            File.WriteAllText(source, "not a database");
+            try
+            {
+                Assert.True(new NSFReader().Convert(source, NewFolder(), FileTextReader.EmailFormat.EML, new System.Collections.ArrayList { "EMAIL" }, false, NewFolder()));
+                Assert.True(MessageClassNSF.checkCurrpted);
+            }
+            finally
+            {
+                MessageClassNSF.checkCurrpted = false;
+            }
+        }
+    }
+}

@@ -1,0 +1,85 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using PrinoVex;
+using Xunit;
+
+// NSFReader and the export screen share static state (MessageClassNSF), so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace LotusNotesToMbox.Tests
+{
+    /// <summary>
+    /// Builds small databases in the Domino stand-in's format, with items named by the
+    /// placeholders NSFReader reads, and runs NSFReader.Convert as the export screen does.
+    /// </summary>
+    internal static class TestData
+    {
+        internal static string NewFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "lnmbox-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        internal static string Item(object key, string kind, string value)
+        {
+            return "<item name=\"&lt;" + (key is int ? "string " + key : key) + "&gt;\"><" + kind + ">" + value + "</" + kind + "></item>";
+        }
+
+        internal static string Document(string noteId, string items)
+        {
+            return "<document noteid=\"" + noteId + "\" created=\"2024-03-01T09:30:00\">" + items + "</document>";
+        }
+
+        internal static string Mail(string noteId, string subject, string extra = "")
+        {
+            return Document(noteId, Item("form item name", "text", "") + Item(24814, "text", "alice@example.org")
+                + Item(25978, "text", subject) + Item(27260, "text", "Body of " + subject) + extra);
+        }
+
+        internal static string View(string element, string name, params string[] noteIds)
+        {
+            return "<" + element + " name=\"" + name + "\">" + string.Concat(noteIds.Select(id => "<noteref id=\"" + id + "\"/>")) + "</" + element + ">";
+        }
+
+        internal static string Database(params string[] parts)
+        {
+            return "<database replicaid=\"85257A5C003F1B2E\">" + string.Concat(parts) + "</database>";
+        }
+
+        /// <summary>
+        /// Converts the database into &lt;folder&gt;/out/Mail as ExportControlOption sets it up, and
+        /// returns that destination.
+        /// </summary>
+        internal static string Export(string database, string option, NSFReader reader = null)
+        {
+            string folder = NewFolder();
+            string source = Path.Combine(folder, "Mail.nsf");
+            File.WriteAllText(source, database);
+            string destination = Path.Combine(folder, "out", "Mail");
+            Directory.CreateDirectory(destination);
+            MessageClassNSF.DestinationPath = destination;
+            MessageClassNSF.maintainFolderHierchies = false;
+            (reader ?? new NSFReader()).Convert(source, Path.Combine(folder, "work"), FileTextReader.EmailFormat.EML, new ArrayList { option }, false, destination);
+            return destination;
+        }
+
+        /// <summary>
+        /// The mbox files under a folder, each with its text.
+        /// </summary>
+        internal static string[][] MBoxes(string folder)
+        {
+            return Directory.GetFiles(folder, "*.mbox", SearchOption.AllDirectories).OrderBy(f => f)
+                .Select(f => new[] { Path.GetFileName(f), File.ReadAllText(f) }).ToArray();
+        }
+
+        internal static int Messages(string mbox)
+        {
+            return Regex.Matches(mbox, "^From ", RegexOptions.Multiline).Count;
+        }
+    }
+}
