@@ -1,0 +1,76 @@
+using System;
+using System.Collections;
+using System.Linq;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using LotusNotesToMbox.Common;
+using LotusNotesToMbox.Controls;
+using PrinoVex;
+using Xunit;
+using static LotusNotesToMbox.Tests.TestData;
+
+namespace LotusNotesToMbox.Tests
+{
+    /// <summary>
+    /// The export screen's parts that run without an alert.
+    /// </summary>
+    public class ExportControlOptionTests
+    {
+        private static string Text(Control control, string name)
+        {
+            return control.Controls.Find(name, true)[0].Text;
+        }
+
+        [Fact]
+        public void AddsDatabasesAndRemovesTheSelectedOne()
+        {
+            using (ExportControlOption screen = new ExportControlOption())
+            {
+                DataGridView grid = (DataGridView)screen.Controls.Find("dgvNsfFile", true)[0];
+                int count = int.Parse(Text(screen, "lblcnt"));
+
+                screen.addValueDataGrid(new[] { "/data/Mail.nsf", "/data/Archive.nsf" });
+                Assert.Equal(2, grid.RowCount);
+                Assert.Equal((count + 2).ToString(), Text(screen, "lblcnt"));
+
+                grid.Rows[0].Selected = true;
+                screen.delValueDgview();
+                Assert.Equal("/data/Archive.nsf", grid.Rows.Cast<DataGridViewRow>().Single().Cells[0].Value);
+                Assert.Equal((count + 1).ToString(), Text(screen, "lblcnt"));
+            }
+        }
+
+        [Fact]
+        public void ConvertsADatabaseIntoItsFolderUnderTheDestinationAndMovesTheLabels()
+        {
+            string source = Path.Combine(NewFolder(), "Mail.nsf");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "samples", "Mail.nsf"), source);
+            string destination = NewFolder();
+            using (ExportControlOption screen = new ExportControlOption())
+            {
+                IntPtr handle = screen.Handle;
+                screen.Controls.Find("txDestinationPath", true)[0].Text = destination;
+                // The option backgroundWorker_DoWork adds before it queues the databases.
+                ((ArrayList)typeof(ExportControlOption).GetField("m_strMigrationOption", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen)).Add("EMAIL");
+                MethodInfo convert = typeof(ExportControlOption).GetMethod("ConvertNSFExec", BindingFlags.NonPublic | BindingFlags.Instance);
+
+                Task run = Task.Run(() => convert.Invoke(screen, new object[] { new ThreadPoolData(source, destination, new NSFReader()) }));
+                while (!run.IsCompleted)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+
+                Assert.Equal(Path.Combine(destination, "Mail"), MessageClassNSF.DestinationPath);
+                Assert.Equal(new[] { ".mbox", "Clients.mbox" }, MBoxes(MessageClassNSF.DestinationPath).Select(m => m[0]));
+                Assert.Equal(source, Text(screen, "lble_migrtedFileName"));
+                Assert.NotEqual("0", Text(screen, "lbleEMlCount"));
+                Assert.Equal("2", Text(screen, "lblFolderCount"));
+                Assert.NotEqual("", Text(screen, "lablePath"));
+            }
+        }
+    }
+}
