@@ -35,7 +35,36 @@ namespace PrinoVex.Gadgets
         /// </summary>
         public static bool checkPrevInstance()
         {
-            return Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName).Length > 1;
+            Process current = Process.GetCurrentProcess();
+            foreach (Process process in Process.GetProcesses())
+            {
+                if (process.Id != current.Id && (process.ProcessName == current.ProcessName || RunsProgram(process.Id, current.ProcessName)))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Under Mono another copy is named after the runtime; its command line names the program.
+        /// </summary>
+        private static bool RunsProgram(int processId, string programName)
+        {
+            try
+            {
+                foreach (string argument in File.ReadAllText("/proc/" + processId + "/cmdline").Split('\0'))
+                {
+                    if (Path.GetFileNameWithoutExtension(argument) == programName)
+                    {
+                        return true;
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+            return false;
         }
 
         public static DialogResult ShowAlert(string title, string message)

@@ -24,5 +24,17 @@ namespace PrinoVex.UIFramework
                 Text = ConfigurationManager.AppSettings["AppName"]
             });
         }
+
+        /// <summary>
+        /// No message loop runs while the splash is up, so it handles its pending paint once shown.
+        /// </summary>
+        protected override void SetVisibleCore(bool value)
+        {
+            base.SetVisibleCore(value);
+            if (value)
+            {
+                Application.DoEvents();
+            }
+        }
     }
 }
