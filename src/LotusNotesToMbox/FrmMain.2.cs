@@ -354,6 +354,7 @@ namespace LotusNotesToMbox
             // 
             // statusBar
             // 
+            this.statusBar.AutoSize = false;
             this.statusBar.Font = new System.Drawing.Font("Tahoma", 9.75F, ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Underline))), System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.statusBar.Controls.Add(this.progressStatusLabel);
             this.statusBar.Location = new System.Drawing.Point(0, 503);
