@@ -237,9 +237,9 @@ namespace PrinoVex
                                                 if (!(view.Name == "<excluded view 1>") && !(view.Name == "<excluded view 2>"))
                                                 {
                                                     // docIndex is this document's position among the
-                                                    // collected IDs. The empty string means no folder
-                                                    // path applies for the default view.
-                                                    accessMailDocument(p_AttachmentPath, document, folderName, p_DestFolderPath, docIndex, "", P_strDestPath);
+                                                    // collected IDs. The view's name also names its
+                                                    // mbox, so each default view has its own.
+                                                    accessMailDocument(p_AttachmentPath, document, folderName, p_DestFolderPath, docIndex, folderName, P_strDestPath);
                                                 }
                                             }
                                             if (document != null)

@@ -577,9 +577,9 @@ namespace PrinoVex
        }
       }
      }
-     // This block tracks the quota against FolderName in the same way as the block above does
-     // against p_FolderName.
-     if (FolderName != "" && FolderName != null)
+     // Only when p_FolderName is empty is the quota tracked against FolderName, in the same way,
+     // so each document is exported once.
+     else if (FolderName != "" && FolderName != null)
      {
       if (m_folderPath == null)
       {

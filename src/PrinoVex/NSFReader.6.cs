@@ -32,7 +32,7 @@ namespace PrinoVex
             }
             // The trailing separator keeps a sibling such as "MBoxFilesOld" from passing the
             // prefix test against "MBoxFiles".
-            string root = Path.GetFullPath(basePath).TrimEnd('\\', '/') + "\\";
+            string root = Path.GetFullPath(basePath).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
             string current = root;
             // Each level is resolved in turn, so an escape partway through is caught even if later
             // levels come back. With the base "C:\Out\MBoxFiles", the name "a\..\..\x" passes "a",
@@ -43,7 +43,7 @@ namespace PrinoVex
                 // would really be used.
                 current = Path.GetFullPath(Path.Combine(current, part));
                 // The comparison ignores case, matching how Windows treats path names.
-                if (!(current.TrimEnd('\\', '/') + "\\").StartsWith(root, StringComparison.OrdinalIgnoreCase))
+                if (!(current.TrimEnd('\\', '/') + Path.DirectorySeparatorChar).StartsWith(root, StringComparison.OrdinalIgnoreCase))
                 {
                     return false;
                 }
@@ -221,11 +221,11 @@ namespace PrinoVex
                     switch (p_FolderName)
                     {
                         case "Inbox":
-                            // This directory under the folder is created so that it exists, while
-                            // the mailbox itself is written to the path without the subfolder.
-                            if (!Directory.Exists(strFolder + "\\Inbox"))
+                            // The directory for the folder's subfolders stands beside its
+                            // mailbox file, named like it with ".sbd" added.
+                            if (!Directory.Exists(strFolder + ".sbd"))
                             {
-                                Directory.CreateDirectory(strFolder + "\\Inbox");
+                                Directory.CreateDirectory(strFolder + ".sbd");
                             }
 
                             // m_strCurrentFoldPath names the folder whose writer is open. When a
@@ -280,9 +280,9 @@ namespace PrinoVex
                             break;
 
                         case "Draft":
-                            if (!Directory.Exists(strFolder + "\\Draft"))
+                            if (!Directory.Exists(strFolder + ".sbd"))
                             {
-                                Directory.CreateDirectory(strFolder + "\\Draft");
+                                Directory.CreateDirectory(strFolder + ".sbd");
                             }
                             if (m_strCurrentFoldPath != null && m_strCurrentFoldPath.CompareTo(P_strDestPath + "\\" + p_FolderName) != 0)
                             {
@@ -328,9 +328,9 @@ namespace PrinoVex
                             break;
 
                         case "Sent Items":
-                            if (!Directory.Exists(strFolder + "\\Sent Items"))
+                            if (!Directory.Exists(strFolder + ".sbd"))
                             {
-                                Directory.CreateDirectory(strFolder + "\\Sent Items");
+                                Directory.CreateDirectory(strFolder + ".sbd");
                             }
                             if (m_strCurrentFoldPath != null && m_strCurrentFoldPath.CompareTo(P_strDestPath + "\\" + p_FolderName) != 0)
                             {
@@ -373,9 +373,9 @@ namespace PrinoVex
                             }
                             break;
                         case "Trash":
-                            if (!Directory.Exists(strFolder + "\\Trash"))
+                            if (!Directory.Exists(strFolder + ".sbd"))
                             {
-                                Directory.CreateDirectory(strFolder + "\\Trash");
+                                Directory.CreateDirectory(strFolder + ".sbd");
                             }
                             // Trash, Spam and Dasherboard build their paths from
                             // MessageClassNSF.DestinationPath, not from P_strDestPath. They track
@@ -435,9 +435,9 @@ namespace PrinoVex
                             }
                             break;
                         case "Spam":
-                            if (!Directory.Exists(strFolder + "\\Spam"))
+                            if (!Directory.Exists(strFolder + ".sbd"))
                             {
-                                Directory.CreateDirectory(strFolder + "\\Spam");
+                                Directory.CreateDirectory(strFolder + ".sbd");
                             }
                             if (m_strCurrentFoldPath != null && m_strCurrentFoldPath.CompareTo(MessageClassNSF.DestinationPath + "\\" + p_FolderName) != 0)
                             {
@@ -539,7 +539,7 @@ namespace PrinoVex
                             }
                             if (!File.Exists(mbotfilepath1))
                             {
-                                File.Create(mbotfilepath1);
+                                File.Create(mbotfilepath1).Close();
 
                             }
 
@@ -570,11 +570,11 @@ namespace PrinoVex
                                     {
                                         if (i == 0)
                                         {
-                                            fullPath2 = mboxFilePath + @"\" + arr[i] + @"\";
+                                            fullPath2 = mboxFilePath + @"\" + arr[i] + ".sbd";
                                         }
                                         else
                                         {
-                                            fullPath2 = fullPath2 + @"\" + arr[i] + @"\";
+                                            fullPath2 = fullPath2 + @"\" + arr[i] + ".sbd";
                                         }
                                         MboxPath2 = fullPath2.Substring(0, fullPath2.Length - 4);
                                         if (!Directory.Exists(fullPath2))
@@ -584,26 +584,24 @@ namespace PrinoVex
                                         if (!File.Exists(MboxPath2))
                                         {
                                             // Create mode writes a new, empty mailbox, which
-                                            // SaveMBox stores right away. The writer is replaced
-                                            // again before any message is added.
-                                            mboxLibOb = new MBoxLibrary.MBoxWriter(MboxPath2, MBoxLibrary.MBoxMode.Create);
-                                            mboxLibOb.SaveMBox();
+                                            // SaveMBox stores right away. The open writer is kept.
+                                            new MBoxLibrary.MBoxWriter(MboxPath2, MBoxLibrary.MBoxMode.Create).SaveMBox();
 
                                         }
                                     }
                                     // From here on OtherFolderName holds the built full path,
-                                    // ending in a separator, not the relative name.
+                                    // ending in the last level's ".sbd", not the relative name.
                                     OtherFolderName = fullPath2;
                                 }
                                 else
                                 {
-                                    if (!Directory.Exists(mboxFilePath + @"\" + OtherFolderName + @"\"))
+                                    if (!Directory.Exists(mboxFilePath + @"\" + OtherFolderName + ".sbd"))
                                     {
-                                        Directory.CreateDirectory(mboxFilePath + @"\" + OtherFolderName + @"\");
+                                        Directory.CreateDirectory(mboxFilePath + @"\" + OtherFolderName + ".sbd");
                                     }
-                                    // The trailing separator makes later tests see the name as a
-                                    // path, as the nested branch does.
-                                    OtherFolderName = OtherFolderName + @"\";
+                                    // The name of the subfolders' directory, from which the
+                                    // mailbox's name is taken below.
+                                    OtherFolderName = OtherFolderName + ".sbd";
                                 }
                                 #endregion
                             }
@@ -636,9 +634,9 @@ namespace PrinoVex
                             if (m_strCurrentFoldPath == null)
                             {
 
-                                // The mailbox file is named from the folder path with its last
-                                // separator removed. m_strCurrentFoldPath keeps the form with the
-                                // separator, and later comparisons use that form.
+                                // The mailbox file is named from the folder path with its ".sbd"
+                                // removed. m_strCurrentFoldPath keeps the form with the ".sbd",
+                                // and later comparisons use that form.
                                 if (OtherFolderName.Contains("\\"))
                                 {
                                     int lastIndex = OtherFolderName.LastIndexOf("\\");

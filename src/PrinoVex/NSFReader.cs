@@ -181,9 +181,8 @@ namespace PrinoVex
             }
             finally
             {
-                // Assumes mboxLibOb was created during the folder exports; if it is still null
-                // here, this call throws out of the finally.
-                mboxLibOb.SaveMBox();
+                // mboxLibOb is still null when no mail was exported.
+                if (mboxLibOb != null) mboxLibOb.SaveMBox();
             }
         }
         #endregion

@@ -25,21 +25,36 @@ namespace LotusNotesToMbox.Tests
         }
 
         [Fact]
-        public void AddsDatabasesAndRemovesTheSelectedOne()
+        public void AddsDatabasesAndRemovesTheSelectedOneCountingThisScreensFiles()
         {
+            using (ExportControlOption earlier = new ExportControlOption())
             using (ExportControlOption screen = new ExportControlOption())
             {
+                earlier.addValueDataGrid(new[] { "/data/Old.nsf" });
                 DataGridView grid = (DataGridView)screen.Controls.Find("dgvNsfFile", true)[0];
-                int count = int.Parse(Text(screen, "lblcnt"));
 
                 screen.addValueDataGrid(new[] { "/data/Mail.nsf", "/data/Archive.nsf" });
                 Assert.Equal(2, grid.RowCount);
-                Assert.Equal((count + 2).ToString(), Text(screen, "lblcnt"));
+                Assert.Equal("2", Text(screen, "lblcnt"));
 
                 grid.Rows[0].Selected = true;
                 screen.delValueDgview();
                 Assert.Equal("/data/Archive.nsf", grid.Rows.Cast<DataGridViewRow>().Single().Cells[0].Value);
-                Assert.Equal((count + 1).ToString(), Text(screen, "lblcnt"));
+                Assert.Equal("1", Text(screen, "lblcnt"));
+            }
+        }
+
+        [Fact]
+        public void EachExportAsksForTheMailOnce()
+        {
+            using (ExportControlOption screen = new ExportControlOption())
+            {
+                // With no database listed, DoWork queues nothing and waits for no conversion.
+                MethodInfo doWork = typeof(ExportControlOption).GetMethod("backgroundWorker_DoWork", BindingFlags.NonPublic | BindingFlags.Instance);
+                doWork.Invoke(screen, new object[] { null, null });
+                doWork.Invoke(screen, new object[] { null, null });
+
+                Assert.Equal(new[] { "EMAIL" }, ((ArrayList)typeof(ExportControlOption).GetField("m_strMigrationOption", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen)).Cast<string>());
             }
         }
 
@@ -65,7 +80,7 @@ namespace LotusNotesToMbox.Tests
                 }
 
                 Assert.Equal(Path.Combine(destination, "Mail"), MessageClassNSF.DestinationPath);
-                Assert.Equal(new[] { ".mbox", "Clients.mbox" }, MBoxes(MessageClassNSF.DestinationPath).Select(m => m[0]));
+                Assert.Equal(new[] { "Clients.mbox", "FolderInbox.mbox" }, MBoxes(MessageClassNSF.DestinationPath).Select(m => m[0]));
                 Assert.Equal(source, Text(screen, "lble_migrtedFileName"));
                 Assert.NotEqual("0", Text(screen, "lbleEMlCount"));
                 Assert.Equal("2", Text(screen, "lblFolderCount"));

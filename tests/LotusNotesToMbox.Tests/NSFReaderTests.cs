@@ -28,26 +28,47 @@ namespace LotusNotesToMbox.Tests
 
             string[][] mboxes = MBoxes(Export(database, "EMAIL", reader));
 
-            Assert.Equal(new[] { ".mbox", "Clients.mbox" }, mboxes.Select(m => m[0]));
-            Assert.Equal(2, Messages(mboxes[0][1]));
-            Assert.Contains("Subject: Quarterly report", mboxes[0][1]);
-            Assert.Contains("filename=report.txt", mboxes[0][1]);
-            Assert.Contains("Subject: Lunch", mboxes[0][1]);
-            Assert.Contains("Subject: Client notes", mboxes[1][1]);
+            Assert.Equal(new[] { "Clients.mbox", "FolderInbox.mbox" }, mboxes.Select(m => m[0]));
+            Assert.Equal(2, Messages(mboxes[1][1]));
+            Assert.Contains("Subject: Quarterly report", mboxes[1][1]);
+            Assert.Contains("filename=report.txt", mboxes[1][1]);
+            Assert.Contains("Subject: Lunch", mboxes[1][1]);
+            Assert.Contains("Subject: Client notes", mboxes[0][1]);
             Assert.Equal(2, folderCounts.Last());
             Assert.True(mailCounts.Last() >= 3);
             Assert.Contains("FolderInbox", folders);
         }
 
         [Fact]
-        public void DemoVersionExportsFifteenMailsOfAFolder()
+        public void EachMailGoesOnceIntoTheMBoxOfItsViewOrFolderAndTheDemoStopsAtFifteen()
         {
-            string[] ids = Enumerable.Range(0x900, 20).Select(i => i.ToString("X")).ToArray();
-            string database = Database(string.Concat(ids.Select(id => Mail(id, "Mail " + id))) + View("view", "(FolderInbox)", ids));
+            string[][] mboxes = MBoxes(Export(FoldersDatabase(), "EMAIL"));
 
-            string[][] mboxes = MBoxes(Export(database, "EMAIL"));
+            Assert.Equal(new[] { "2023.mbox", "Bulk.mbox", "FolderDrafts.mbox", "FolderInbox.mbox", "FolderJunkMail.mbox", "FolderSent.mbox", "FolderTrash.mbox", "Work.mbox" },
+                mboxes.Select(m => m[0]));
+            Assert.Equal(new[] { 1, 15, 1, 3, 1, 1, 1, 2 }, mboxes.Select(m => Messages(m[1])));
+        }
 
-            Assert.Equal(15, Messages(mboxes.Single()[1]));
+        [Fact]
+        public void MaintainingTheHierarchyWritesAnMBoxFilePerFolderWithItsSubfoldersBesideIt()
+        {
+            NSFReader reader = new NSFReader();
+            List<int> folderCounts = new List<int>(), mailCounts = new List<int>();
+            reader.FolderCountEvent += folderCounts.Add;
+            reader.EmailCountEvent += mailCounts.Add;
+
+            string destination = Export(FoldersDatabase(), "EMAIL", reader, true);
+
+            string mboxFiles = Path.Combine(destination, "MBoxFiles");
+            Dictionary<string, string> files = Directory.GetFiles(mboxFiles, "*", SearchOption.AllDirectories)
+                .ToDictionary(f => f.Substring(mboxFiles.Length + 1), File.ReadAllText);
+            Assert.Equal(new[] { "Archive", Path.Combine("Archive.sbd", "2023"), "Bulk", "FolderDrafts", "FolderInbox", "FolderJunkMail", "FolderSent", "FolderTrash", "MailBox", "Work" },
+                files.Keys.OrderBy(f => f, StringComparer.Ordinal));
+            Assert.Equal(new[] { 0, 1, 15, 1, 3, 1, 1, 1, 0, 2 }, files.OrderBy(f => f.Key, StringComparer.Ordinal).Select(f => Messages(f.Value)));
+            Assert.Contains("filename=report.txt", files["Work"]);
+            Assert.Equal(8, folderCounts.Last());
+            Assert.Equal(25, mailCounts.Last());
+            Assert.Empty(Directory.GetFiles(Path.Combine(destination, "..", "..", "work"), "*.eml", SearchOption.AllDirectories));
         }
 
         [Fact]
@@ -70,6 +91,7 @@ namespace LotusNotesToMbox.Tests
 
         [Theory]
         [InlineData("CONTACTS", "(Contacts)")]
+        [InlineData("CONTACTS_EMAIL", "(Contacts)")]
         [InlineData("CALENDAR", "($Calendar)")]
         [InlineData("TO_DO", "($TodoByDate)")]
         [InlineData("JOURNAL", "($Journal)")]
@@ -85,7 +107,7 @@ namespace LotusNotesToMbox.Tests
             string[][] mboxes = MBoxes(Export(database, option));
 
             Assert.Equal(1, Messages(mboxes.Single()[1]));
-            Assert.Contains(option == "CONTACTS" ? "v17092" : "v40624", mboxes.Single()[1]);
+            Assert.Contains(option.StartsWith("CONTACTS") ? "v17092" : "v40624", mboxes.Single()[1]);
         }
 
         [Fact]

@@ -55,7 +55,7 @@ namespace LotusNotesToMbox.Tests
         /// Converts the database into &lt;folder&gt;/out/Mail as ExportControlOption sets it up, and
         /// returns that destination.
         /// </summary>
-        internal static string Export(string database, string option, NSFReader reader = null)
+        internal static string Export(string database, string option, NSFReader reader = null, bool hierarchy = false)
         {
             string folder = NewFolder();
             string source = Path.Combine(folder, "Mail.nsf");
@@ -63,9 +63,24 @@ namespace LotusNotesToMbox.Tests
             string destination = Path.Combine(folder, "out", "Mail");
             Directory.CreateDirectory(destination);
             MessageClassNSF.DestinationPath = destination;
-            MessageClassNSF.maintainFolderHierchies = false;
-            (reader ?? new NSFReader()).Convert(source, Path.Combine(folder, "work"), FileTextReader.EmailFormat.EML, new ArrayList { option }, false, destination);
+            MessageClassNSF.maintainFolderHierchies = hierarchy;
+            (reader ?? new NSFReader()).Convert(source, Path.Combine(folder, "work"), FileTextReader.EmailFormat.EML, new ArrayList { option }, hierarchy, destination);
             return destination;
+        }
+
+        /// <summary>
+        /// Five default views with 3, 1, 1, 1 and 1 mails, the folder "Work" with 2 (one with an
+        /// attachment), "Archive\2023" with 1 and "Bulk" with 20.
+        /// </summary>
+        internal static string FoldersDatabase()
+        {
+            string[] ids = Enumerable.Range(0x900, 30).Select(i => i.ToString("X")).ToArray();
+            string attachment = Item(27388, "text", "report.txt") + "<item name=\"$FILE\"><text>report.txt</text></item>"
+                + "<attachment name=\"report.txt\">aGk=</attachment>";
+            return Database(string.Concat(ids.Select(id => Mail(id, "Mail " + id, id == "907" ? attachment : ""))),
+                View("view", "(FolderInbox)", ids.Take(3).ToArray()), View("view", "(FolderSent)", ids[3]), View("view", "(FolderDrafts)", ids[4]),
+                View("view", "(FolderTrash)", ids[5]), View("view", "(FolderJunkMail)", ids[6]), View("folder", "Work", ids[7], ids[8]),
+                View("folder", "Archive\\2023", ids[9]), View("folder", "Bulk", ids.Skip(10).ToArray()));
         }
 
         /// <summary>

@@ -55,7 +55,7 @@ namespace LotusNotesToMbox.Controls
         string[] strFile;
         FolderBrowserDialog f_folderBrowseDialog = new FolderBrowserDialog();
         static int f_rowNumber;
-        static int g_intCnt = 0;
+        int g_intCnt = 0;
         string strCount = null;
 
         private System.ComponentModel.IContainer components = null;
@@ -326,7 +326,7 @@ namespace LotusNotesToMbox.Controls
                     f_rowNumber = dgvNsfFile.Rows.Add();
 
                     dgvNsfFile.Rows[f_rowNumber].Cells[0].Value = f_fileInfo.FullName;
-                    // The counter is static, so it is shared by every instance of this control.
+                    // The counter belongs to this screen, so "Files:" counts its own rows.
                     lblcnt.Text = (++g_intCnt).ToString();
                     intFlag = 0;
                 }
@@ -600,8 +600,8 @@ namespace LotusNotesToMbox.Controls
                 // zero while later files are still being queued.
                 m_siNumBusy = dgvNsfFile.RowCount;
 
-                // The option list is a field and is not cleared, so each new export adds one more
-                // "EMAIL" entry.
+                // The option list is a field, so it is cleared first: one export, one "EMAIL".
+                m_strMigrationOption.Clear();
                 m_strMigrationOption.Add("EMAIL");
 
                 for (int intForLoopNSFFileCnt = 0; intForLoopNSFFileCnt < dgvNsfFile.RowCount; intForLoopNSFFileCnt++)
