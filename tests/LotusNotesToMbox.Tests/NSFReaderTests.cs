@@ -15,9 +15,7 @@ namespace LotusNotesToMbox.Tests
         [Fact]
         public void EmailExportsDefaultViewAndNestedFolderWithAttachmentAndReportsProgress()
         {
-            string attachment = Item(27388, "text", "report.txt") + "<item name=\"$FILE\"><text>report.txt</text></item>"
-                + "<attachment name=\"report.txt\">" + Convert.ToBase64String(new byte[] { 104, 105 }) + "</attachment>";
-            string database = Database(Mail("8FA", "Quarterly report", attachment), Mail("8FE", "Lunch"), Mail("902", "Client notes"),
+            string database = Database(Mail("8FA", "Quarterly report", ReportAttachment), Mail("8FE", "Lunch"), Mail("902", "Client notes"),
                 View("view", "(FolderInbox)", "8FA", "8FE"), View("folder", "Projects\\Clients", "902"));
             NSFReader reader = new NSFReader();
             List<int> folderCounts = new List<int>(), mailCounts = new List<int>();

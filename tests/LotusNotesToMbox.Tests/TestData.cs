@@ -41,6 +41,12 @@ namespace LotusNotesToMbox.Tests
                 + Item(25978, "text", subject) + Item(27260, "text", "Body of " + subject) + extra);
         }
 
+        /// <summary>
+        /// The items and attachment of a mail's attached file "report.txt".
+        /// </summary>
+        internal static readonly string ReportAttachment = Item(27388, "text", "report.txt")
+            + "<item name=\"$FILE\"><text>report.txt</text></item><attachment name=\"report.txt\">aGk=</attachment>";
+
         internal static string View(string element, string name, params string[] noteIds)
         {
             return "<" + element + " name=\"" + name + "\">" + string.Concat(noteIds.Select(id => "<noteref id=\"" + id + "\"/>")) + "</" + element + ">";
@@ -75,9 +81,7 @@ namespace LotusNotesToMbox.Tests
         internal static string FoldersDatabase()
         {
             string[] ids = Enumerable.Range(0x900, 30).Select(i => i.ToString("X")).ToArray();
-            string attachment = Item(27388, "text", "report.txt") + "<item name=\"$FILE\"><text>report.txt</text></item>"
-                + "<attachment name=\"report.txt\">aGk=</attachment>";
-            return Database(string.Concat(ids.Select(id => Mail(id, "Mail " + id, id == "907" ? attachment : ""))),
+            return Database(string.Concat(ids.Select(id => Mail(id, "Mail " + id, id == "907" ? ReportAttachment : ""))),
                 View("view", "(FolderInbox)", ids.Take(3).ToArray()), View("view", "(FolderSent)", ids[3]), View("view", "(FolderDrafts)", ids[4]),
                 View("view", "(FolderTrash)", ids[5]), View("view", "(FolderJunkMail)", ids[6]), View("folder", "Work", ids[7], ids[8]),
                 View("folder", "Archive\\2023", ids[9]), View("folder", "Bulk", ids.Skip(10).ToArray()));
