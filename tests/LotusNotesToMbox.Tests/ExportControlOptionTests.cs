@@ -59,11 +59,12 @@ namespace LotusNotesToMbox.Tests
         }
 
         [Fact]
-        public void ConvertsADatabaseIntoItsFolderUnderTheDestinationAndMovesTheLabels()
+        public void ConvertsEachDatabaseIntoItsOwnFolderWhileAnotherConvertsAndMovesTheLabels()
         {
-            string source = Path.Combine(NewFolder(), "Mail.nsf");
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "samples", "Mail.nsf"), source);
-            string destination = NewFolder();
+            string folder = NewFolder(), destination = NewFolder();
+            string first = Path.Combine(folder, "A.nsf"), second = Path.Combine(folder, "Mail.nsf");
+            File.WriteAllText(first, FoldersDatabase());
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "samples", "Mail.nsf"), second);
             using (ExportControlOption screen = new ExportControlOption())
             {
                 IntPtr handle = screen.Handle;
@@ -71,19 +72,29 @@ namespace LotusNotesToMbox.Tests
                 // The option backgroundWorker_DoWork adds before it queues the databases.
                 ((ArrayList)typeof(ExportControlOption).GetField("m_strMigrationOption", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen)).Add("EMAIL");
                 MethodInfo convert = typeof(ExportControlOption).GetMethod("ConvertNSFExec", BindingFlags.NonPublic | BindingFlags.Instance);
+                // After the first database's first mail, the second converts to its end on another worker.
+                NSFReader reader = new NSFReader();
+                reader.EmailCountEvent += count =>
+                {
+                    if (count == 1)
+                        Task.Run(() => convert.Invoke(screen, new object[] { new ThreadPoolData(second, destination, new NSFReader()) })).Wait();
+                };
 
-                Task run = Task.Run(() => convert.Invoke(screen, new object[] { new ThreadPoolData(source, destination, new NSFReader()) }));
+                Task run = Task.Run(() => convert.Invoke(screen, new object[] { new ThreadPoolData(first, destination, reader) }));
                 while (!run.IsCompleted)
                 {
                     Application.DoEvents();
                     Thread.Sleep(10);
                 }
 
-                Assert.Equal(Path.Combine(destination, "Mail"), MessageClassNSF.DestinationPath);
-                Assert.Equal(new[] { "Clients.mbox", "FolderInbox.mbox" }, MBoxes(MessageClassNSF.DestinationPath).Select(m => m[0]));
-                Assert.Equal(source, Text(screen, "lble_migrtedFileName"));
-                Assert.NotEqual("0", Text(screen, "lbleEMlCount"));
-                Assert.Equal("2", Text(screen, "lblFolderCount"));
+                string[][] mboxes = MBoxes(Path.Combine(destination, "A"));
+                Assert.Equal(new[] { "2023.mbox", "Bulk.mbox", "FolderDrafts.mbox", "FolderInbox.mbox", "FolderJunkMail.mbox", "FolderSent.mbox", "FolderTrash.mbox", "Work.mbox" },
+                    mboxes.Select(m => m[0]));
+                Assert.Equal(new[] { 1, 15, 1, 3, 1, 1, 1, 2 }, mboxes.Select(m => Messages(m[1])));
+                Assert.Equal(new[] { "Clients.mbox", "FolderInbox.mbox" }, MBoxes(Path.Combine(destination, "Mail")).Select(m => m[0]));
+                Assert.Equal(first, Text(screen, "lble_migrtedFileName"));
+                Assert.Equal("25", Text(screen, "lbleEMlCount"));
+                Assert.Equal("8", Text(screen, "lblFolderCount"));
                 Assert.NotEqual("", Text(screen, "lablePath"));
             }
         }

@@ -710,8 +710,8 @@ namespace LotusNotesToMbox.Controls
                     int pos = input.LastIndexOf('.');
                     string r = input.Remove(pos);
 
-                    // Static state on MessageClassNSF is shared by every worker thread, so
-                    // parallel files write to the same fields.
+                    // These MessageClassNSF fields are thread-static, so each worker keeps its own
+                    // name and destination while other files convert beside it.
                     MessageClassNSF.NsfName = r;
                     String pathstring = System.IO.Path.Combine(p_strDestPathToSave.ToString(), r);
                     string newpath = null;
