@@ -65,9 +65,9 @@ namespace MBoxLibrary
                     // length limit that made the FileStream constructor throw.
                     string sPath = "\\\\?\\" + sMBoxFilePath;
                     
-                    // CreateAlways is used for both modes, so an existing archive opened through
-                    // this path is replaced, not appended to.
-                    Microsoft.Win32.SafeHandles.SafeFileHandle sfh = FilePathCreation.CreateFile((string)sPath, FilePathCreation.EFileAccess.GenericWrite, FilePathCreation.EFileShare.None, IntPtr.Zero, FilePathCreation.ECreationDisposition.CreateAlways, 0, IntPtr.Zero);
+                    // Append opens an existing archive (OpenAlways) and writes after its end; Create
+                    // replaces it (CreateAlways).
+                    Microsoft.Win32.SafeHandles.SafeFileHandle sfh = FilePathCreation.CreateFile((string)sPath, FilePathCreation.EFileAccess.GenericWrite, FilePathCreation.EFileShare.None, IntPtr.Zero, oMode == MBoxMode.Append ? FilePathCreation.ECreationDisposition.OpenAlways : FilePathCreation.ECreationDisposition.CreateAlways, 0, IntPtr.Zero);
                     // Read straight after the native call so no other call can overwrite the last
                     // error value.
                     int iErrorCode = System.Runtime.InteropServices.Marshal.GetLastWin32Error();
@@ -78,7 +78,7 @@ namespace MBoxLibrary
                     else
                     {
                         if (oMode == MBoxMode.Create) { oMBoxFile = new FileStream(sfh, (FileAccess)System.IO.FileAccess.Write); }
-                        if (oMode == MBoxMode.Append) { oMBoxFile = new FileStream(sfh, (FileAccess)System.IO.FileAccess.Write); }
+                        if (oMode == MBoxMode.Append) { oMBoxFile = new FileStream(sfh, (FileAccess)System.IO.FileAccess.Write); oMBoxFile.Seek(0, SeekOrigin.End); }
 
                         oSW = new BinaryWriter(oMBoxFile);
                     }
@@ -135,9 +135,9 @@ namespace MBoxLibrary
 
                 StringBuilder sFromLine = new StringBuilder("From ");
                 sFromLine = sFromLine.Append(oMail.FromAddress).Append(" ").Append(oMail.LocalDate.DayOfWeek.ToString().Substring(0, 3)).Append(" ");
-                // The month comes from the current culture's full name cut to three letters, so a
-                // culture whose month names are shorter than three characters would throw here.
-                sFromLine = sFromLine.Append(oMail.LocalDate.ToString("MMMM").Substring(0, 3)).Append(" ").Append(oMail.LocalDate.Day).Append(" ").Append(oMail.LocalDate.TimeOfDay.ToString()).Append(" ").Append(oMail.LocalDate.Year);
+                // The month is the invariant culture's English name cut to three letters, as mbox
+                // readers expect whatever the machine's culture.
+                sFromLine = sFromLine.Append(oMail.LocalDate.ToString("MMMM", System.Globalization.CultureInfo.InvariantCulture).Substring(0, 3)).Append(" ").Append(oMail.LocalDate.Day).Append(" ").Append(oMail.LocalDate.TimeOfDay.ToString()).Append(" ").Append(oMail.LocalDate.Year);
 
                 try
                 {
@@ -165,9 +165,10 @@ namespace MBoxLibrary
                         try
                         {
                             // When the message cannot be turned back into MIME, the source file is
-                            // copied line by line under the same separator instead.
+                            // copied line by line under the same separator instead; WriteBinary logs
+                            // its own failure into sErrorMessage, which is returned.
                             WriteBinary(sEMLPath, sFromLine);
-                            return "";
+                            return sErrorMessage;
                         }
                         catch (Exception innerEx)
                         {
@@ -249,11 +250,14 @@ namespace MBoxLibrary
                 // The reader uses its default encoding detection and output is always re-encoded
                 // as UTF-8.
                 StreamReader file = new StreamReader(sEMLPath);
-                while ((line = file.ReadLine()) != null)
+                try
                 {
-                    oSW.Write(System.Text.Encoding.UTF8.GetBytes(line + Environment.NewLine));
+                    while ((line = file.ReadLine()) != null)
+                    {
+                        oSW.Write(System.Text.Encoding.UTF8.GetBytes(line + Environment.NewLine));
+                    }
                 }
-                file.Close();
+                finally { file.Close(); }
                 this.oSW.Write(System.Text.Encoding.UTF8.GetBytes(Environment.NewLine));
             }
             catch (Exception ex)

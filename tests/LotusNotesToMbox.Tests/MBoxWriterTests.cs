@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using CHILKATMAILLib2;
 using MBoxLibrary;
@@ -29,8 +30,15 @@ namespace LotusNotesToMbox.Tests
             string mboxPath = Path.Combine(folder, "Inbox.mbox");
             MBoxWriter writer = new MBoxWriter(mboxPath, MBoxMode.Create);
 
-            Assert.Equal("", writer.AddMailFromPath(SaveEml(folder, "First")));
-            Assert.Equal("", writer.AddMailFromPath(SaveEml(folder, "Second")));
+            // The separator's month stays English under another culture.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal("", writer.AddMailFromPath(SaveEml(folder, "First")));
+                Assert.Equal("", writer.AddMailFromPath(SaveEml(folder, "Second")));
+            }
+            finally { CultureInfo.CurrentCulture = culture; }
             writer.SaveMBox();
 
             string mbox = File.ReadAllText(mboxPath);
