@@ -76,8 +76,12 @@ namespace LotusNotesToMbox.Tests
                 NSFReader reader = new NSFReader();
                 reader.EmailCountEvent += count =>
                 {
-                    if (count == 1)
-                        Task.Run(() => convert.Invoke(screen, new object[] { new ThreadPoolData(second, destination, new NSFReader()) })).Wait();
+                    if (count != 1)
+                        return;
+                    // A thread of its own: a task waited on here could run inline, on this worker.
+                    Thread other = new Thread(() => convert.Invoke(screen, new object[] { new ThreadPoolData(second, destination, new NSFReader()) }));
+                    other.Start();
+                    other.Join();
                 };
 
                 Task run = Task.Run(() => convert.Invoke(screen, new object[] { new ThreadPoolData(first, destination, reader) }));
