@@ -189,25 +189,24 @@ namespace PrinoVex
                                         noteIds.Add(document.NoteID);
                                         Domino.NotesDocument previousDocument = document;
                                         document = view.GetNextDocument(document);
-                                        if (document == null)
-                                        {
-                                            // At the end of the view, the last document is kept,
-                                            // not released, so that the code after the loop can
-                                            // release it.
-                                            break;
-                                        }
                                         // The previous document is released only after
                                         // GetNextDocument has used it as the cursor. Releasing it
                                         // earlier would break the navigation.
                                         Marshal.ReleaseComObject(previousDocument);
+                                        if (document == null)
+                                        {
+                                            // At the end of the view the last document is already
+                                            // released.
+                                            break;
+                                        }
                                     }
                                 }
                                 catch (Exception ex)
                                 {
                                     ExceptionLogger.LogError(m_ClassName, "<error message: collecting documents of view>" + folderName + "<error message suffix>", ex);
                                 }
-                                // Releases whichever document the loop stopped on, whether it
-                                // reached the end early or ran into an exception.
+                                // Releases whichever document the loop stopped on, whether the
+                                // count ran out first or it ran into an exception.
                                 if (document != null)
                                 {
                                     Marshal.ReleaseComObject(document);
@@ -605,11 +604,11 @@ namespace PrinoVex
                                                     Domino.NotesDocument previousDocument = document;
                                                     document = view.GetNextDocument(document);
                                                     index++;
+                                                    Marshal.ReleaseComObject(previousDocument);
                                                     if (document == null)
                                                     {
                                                         break;
                                                     }
-                                                    Marshal.ReleaseComObject(previousDocument);
                                                 }
                                             }
                                             catch (Exception ex)

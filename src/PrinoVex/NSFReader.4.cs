@@ -260,7 +260,7 @@ namespace PrinoVex
      if (((object[])MailDoc.GetItemValue(StringTable.Get(25692))).Length > 0)
      {
       text12 = ((object[])MailDoc.GetItemValue(StringTable.Get(25718)))[0] as string;
-      if (text12 != null && text11 != "")
+      if (text12 != null && text12 != "")
       {
        int num7 = 0;
        while (num7 < ((object[])MailDoc.GetItemValue(StringTable.Get(25782))).Length)

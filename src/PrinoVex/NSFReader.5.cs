@@ -113,7 +113,7 @@ namespace PrinoVex
                         if (parentNodeName.ToLower() == "section" || parentNodeName.ToLower() == "text" || parentNodeName.ToLower() == "target" || parentNodeName.ToLower() == "data")
                         {
                             // An element's data is its InnerText; its Value is always null.
-                            if (childNode.InnerText != null || childNode.InnerText != "")
+                            if (childNode.InnerText != null && childNode.InnerText != "")
                             {
                                 // The counter is an instance field and is never reset here, so
                                 // file names stay unique across every document this reader
@@ -123,6 +123,8 @@ namespace PrinoVex
                                 string strFile = "lotus_inline_" + m_InlineImgCnt.ToString() + "_" + parentNodeName;
                                 str_ImageData = childNode.InnerText;
                                 Image img = Base64ToImage(str_ImageData);
+                                // Only an image that was decoded and saved is listed.
+                                flag = img != null;
                                 try
                                 {
                                     if (img != null)
@@ -140,6 +142,11 @@ namespace PrinoVex
                                     ExceptionLogger.LogError(m_ClassName, "EML:: Exception saving image from given string to image object..", ex);
                                     ExceptionLogger.LogError("EML:: Error Message::", ex.Message);
                                     ExceptionLogger.LogError("EML:: Error Stack::", ex.StackTrace);
+                                }
+                                finally
+                                {
+                                    // A failed save still releases the image.
+                                    if (img != null) { img.Dispose(); }
                                 }
 
                                 if (flag)

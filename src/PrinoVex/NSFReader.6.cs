@@ -185,7 +185,7 @@ namespace PrinoVex
                 catch (System.Exception e14)
                 {
                     ExceptionLogger.LogInformation("Commented line no. 8902");
-                    ExceptionLogger.LogError(m_ClassName, "Fourteenth Exception Catch : failed to save to message = " + m_oMail.subject + " saving in not from attachment  ", e14);
+                    ExceptionLogger.LogError(m_ClassName, "Fourteenth Exception Catch : failed to save to message = " + Subject + " saving in not from attachment  ", e14);
                 }
 
                 // Attachment files are deleted after SaveEml whether or not the save succeeded, so
@@ -798,9 +798,9 @@ namespace PrinoVex
 
                             if (m_strCurrentFoldPath == null)
                             {
-                                // Sent Items opens its mailbox in Create mode here, while the
-                                // other flat cases use Append.
-                                mboxLibOb = new MBoxLibrary.MBoxWriter(MessageClassNSF.DestinationPath + @"\" + p_FolderName + ".mbox", MBoxLibrary.MBoxMode.Create);
+                                // Append, as in the other flat cases, so a later group of Sent
+                                // Items keeps the messages written before it.
+                                mboxLibOb = new MBoxLibrary.MBoxWriter(MessageClassNSF.DestinationPath + @"\" + p_FolderName + ".mbox", MBoxLibrary.MBoxMode.Append);
                                 m_strCurrentFoldPath = MessageClassNSF.DestinationPath + @"\" + p_FolderName;
                                 m_intFolderCount++;
                                 if (onFolderCountChange != null)
@@ -897,7 +897,8 @@ namespace PrinoVex
                             try
                             {
                                 // This case opens a new writer on the same file for every message,
-                                // in addition to the one set up above.
+                                // in addition to the one set up above; the one open is saved first.
+                                mboxLibOb.SaveMBox();
                                 mboxLibOb = new MBoxLibrary.MBoxWriter(MessageClassNSF.DestinationPath + @"\" + p_FolderName + ".mbox", MBoxLibrary.MBoxMode.Append);
                                 f_strCheckStatus = mboxLibOb.AddMailFromPath(Path.Combine(p_DestFoldPath, m_notesID + "_" + DocumentID + ".eml"));
                                 if (f_strCheckStatus == "")
@@ -942,7 +943,8 @@ namespace PrinoVex
                             try
                             {
                                 // As with Spam, a new writer on the same file is opened for each
-                                // message.
+                                // message, once the one open is saved.
+                                mboxLibOb.SaveMBox();
                                 mboxLibOb = new MBoxLibrary.MBoxWriter(MessageClassNSF.DestinationPath + @"\" + p_FolderName + ".mbox", MBoxLibrary.MBoxMode.Append);
                                 f_strCheckStatus = mboxLibOb.AddMailFromPath(Path.Combine(p_DestFoldPath, m_notesID + "_" + DocumentID + ".eml"));
                                 if (f_strCheckStatus == "")

@@ -302,11 +302,11 @@ namespace PrinoVex
                                     // point.
                                     nd = nv1.GetNextDocument(nd);
 
-                                    // The last document is left unreleased here and released just
-                                    // after the loop.
+                                    // Released before the end-of-view check, so the last
+                                    // document is released too.
+                                    Marshal.ReleaseComObject(tempdoc);
                                     if (nd == null)
                                         break;
-                                    Marshal.ReleaseComObject(tempdoc);
                                     tempdoc = null;
 
                                 }
@@ -435,9 +435,9 @@ namespace PrinoVex
                                     NotesDocument tempdoc = nd;
                                     nd = nv1.GetNextDocument(nd);
 
+                                    Marshal.ReleaseComObject(tempdoc);
                                     if (nd == null)
                                         break;
-                                    Marshal.ReleaseComObject(tempdoc);
                                     tempdoc = null;
 
                                 }
@@ -569,9 +569,9 @@ namespace PrinoVex
                                     NotesDocument tempdoc = nd;
                                     nd = nv1.GetNextDocument(nd);
 
+                                    Marshal.ReleaseComObject(tempdoc);
                                     if (nd == null)
                                         break;
-                                    Marshal.ReleaseComObject(tempdoc);
                                     tempdoc = null;
 
                                 }

@@ -148,7 +148,7 @@ namespace PrinoVex
                     if (((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41038))).Length > 0)
                     {
                         ccs = ((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41054)))[0] as String;
-                        if (ccs != null && bcc != CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41070) && ccs != "")
+                        if (ccs != null && ccs != CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41070) && ccs != "")
                         {
                             for (int i = 0; i < ((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41098))).Length; i++)
                             {
@@ -225,7 +225,7 @@ namespace PrinoVex
                     if (((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41422))).Length > 0)
                     {
                         CCList = ((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41448)))[0] as String;
-                        if (CCList != null && hideattendees != "")
+                        if (CCList != null && CCList != "")
                         {
                             for (int i = 0; i < ((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41512))).Length; i++)
                             {

@@ -152,9 +152,9 @@ namespace PrinoVex
             catch (Exception ex)
             {
                 ExceptionLogger.LogError(m_ClassName, "1000 : " , ex);
+                // A failure partway through is reported, so the caller shows the abort.
+                return false;
             }
-            // Exceptions are logged and swallowed, so a failure partway through still reports
-            // success.
             return true;
         }
 
@@ -250,6 +250,9 @@ namespace PrinoVex
                                     noteIDList.Add(tDoc.NoteID);
                                     Domino.NotesDocument tempDoc = tDoc;
                                     tDoc = tview.GetNextDocument(tDoc);
+                                    // Released only after GetNextDocument has used it, since the
+                                    // next call needs the current document as its anchor.
+                                    Marshal.ReleaseComObject(tempDoc);
                                     // A null next document ends the walk early, so the list can be
                                     // shorter than AllEntries.Count when entries are categories or
                                     // deleted notes.
@@ -257,9 +260,6 @@ namespace PrinoVex
                                     {
                                         break;
                                     }
-                                    // Released only after GetNextDocument has used it, since the
-                                    // next call needs the current document as its anchor.
-                                    Marshal.ReleaseComObject(tempDoc);
                                 }
                             }
                             catch (Exception ex)
