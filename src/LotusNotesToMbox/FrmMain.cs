@@ -461,6 +461,11 @@ namespace LotusNotesToMbox
         {
             try
             {
+                // The export screen is disposed, not only detached; the welcome screen is kept.
+                foreach (Control control in panelForUsrControl.Controls.OfType<LotusNotesToMbox.Controls.ExportControlOption>().ToArray())
+                {
+                    control.Dispose();
+                }
                 panelForUsrControl.Controls.Clear();
                 panelForUsrControl.Controls.Add(ObjWelCome);
 

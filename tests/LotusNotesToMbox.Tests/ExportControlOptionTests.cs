@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.ComponentModel;
 using System.Linq;
 using System.IO;
 using System.Reflection;
@@ -51,8 +52,8 @@ namespace LotusNotesToMbox.Tests
             {
                 // With no database listed, DoWork queues nothing and waits for no conversion.
                 MethodInfo doWork = typeof(ExportControlOption).GetMethod("backgroundWorker_DoWork", BindingFlags.NonPublic | BindingFlags.Instance);
-                doWork.Invoke(screen, new object[] { null, null });
-                doWork.Invoke(screen, new object[] { null, null });
+                doWork.Invoke(screen, new object[] { null, new DoWorkEventArgs(new object[0]) });
+                doWork.Invoke(screen, new object[] { null, new DoWorkEventArgs(new object[0]) });
 
                 Assert.Equal(new[] { "EMAIL" }, ((ArrayList)typeof(ExportControlOption).GetField("m_strMigrationOption", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen)).Cast<string>());
             }

@@ -188,9 +188,9 @@ namespace LotusNotesToMbox.Controls
                     return;
 
                 f_dirInfo = new DirectoryInfo(f_openOlmFolderDialog.SelectedPath);
-                // Takes every file directly in the chosen folder, of any extension and without
-                // subfolders.
-                f_fileInfoArr = f_dirInfo.GetFiles(); strFile = new string[f_fileInfoArr.Length];
+                // Takes the NSF files directly in the chosen folder, as the file dialog's filter
+                // does, without subfolders.
+                f_fileInfoArr = f_dirInfo.GetFiles("*.nsf"); strFile = new string[f_fileInfoArr.Length];
                 for (int i = 0; i < f_fileInfoArr.Length; i++)
                 {
                     strFile[i] = f_fileInfoArr[i].FullName.ToString();
@@ -220,7 +220,7 @@ namespace LotusNotesToMbox.Controls
                 if (f_folderBrowseDialog.ShowDialog() == DialogResult.Cancel)
                     return;
                 // Stores the path in the field and shows it in the text box in one assignment.
-                // DoWork later reads the text box again.
+                // btnExport_Click later reads the text box again.
                 m_strDestPathToSave = txDestinationPath.Text = f_folderBrowseDialog.SelectedPath;
             }
 
@@ -242,9 +242,9 @@ namespace LotusNotesToMbox.Controls
         {
             try
             {
-                // Export starts only when no run is active, a destination was chosen, and files
-                // came from either the file dialog or the folder dialog.
-                if (!(backgroundWorker.IsBusy) && (m_strDestPathToSave != null) && (strFileArrPath != null || strFile != null))
+                // Export starts only when no run is active, a destination was chosen, and the
+                // grid lists at least one file.
+                if (!(backgroundWorker.IsBusy) && (m_strDestPathToSave != null) && dgvNsfFile.RowCount > 0)
                 {
 
                     // Everything that could change the file list, destination or options is
@@ -261,11 +261,21 @@ namespace LotusNotesToMbox.Controls
                     btnBrowseFolder.Enabled = false;
 
 
+                    // The worker threads touch no control: the destination, the files and the
+                    // hierarchy choice are read here, on the UI thread.
+                    m_strDestPathToSave = txDestinationPath.Text;
+                    m_maintainFolderHier = rdbFolderYes.Checked;
+                    object[] nsfFiles = new object[dgvNsfFile.RowCount];
+                    for (int i = 0; i < nsfFiles.Length; i++)
+                    {
+                        nsfFiles[i] = dgvNsfFile.Rows[i].Cells[0].Value;
+                    }
+
                     // All conversion work runs in DoWork. This method returns right away.
-                    backgroundWorker.RunWorkerAsync();
+                    backgroundWorker.RunWorkerAsync(nsfFiles);
 
                 }
-                else if (strFileArrPath == null)
+                else if (dgvNsfFile.RowCount == 0)
                 {
                     Gadgets.Util.ShowAlert("BrowseOlmFiles", "intCap");
                 }
@@ -382,10 +392,10 @@ namespace LotusNotesToMbox.Controls
                 try
                 {
                     string appPath = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase;
-                    // CodeBase is a file URI. The scheme prefix is stripped so it can be treated
-                    // as a path, and the directory of the executable serves as the working folder
-                    // for conversion.
-                    appPath = System.IO.Path.GetDirectoryName(appPath.Replace(@"file:/", ""));
+                    // CodeBase is a file URI. Its local path, with its escapes undone, gives the
+                    // directory of the executable, which serves as the working folder for
+                    // conversion.
+                    appPath = System.IO.Path.GetDirectoryName(new Uri(appPath).LocalPath);
 
                     
                     // New handlers are attached for each file. Every NSFReader is created fresh in
@@ -395,9 +405,10 @@ namespace LotusNotesToMbox.Controls
                     objNSFReader.FolderPathEvent += new NSFReader.CurrentFolderPath(objNSFReader_FolderPathEvent);
 
 
-                    // Returns false when the migration did not complete. The static corrupt flag
-                    // is checked together with a true result below.
-                    result = objNSFReader.Convert(p_strNsfFilePath, appPath, FileTextReader.EmailFormat.EML, m_strMigrationOption, m_maintainFolderHier, P_DestPath);
+                    // Returns false when the migration did not complete. The result is this
+                    // worker's own, and the thread-static corrupt flag is checked together with a
+                    // true result below.
+                    bool result = objNSFReader.Convert(p_strNsfFilePath, appPath, FileTextReader.EmailFormat.EML, m_strMigrationOption, m_maintainFolderHier, P_DestPath);
 
 
 
@@ -594,17 +605,18 @@ namespace LotusNotesToMbox.Controls
                 {
                     ExceptionLogger.LogError("SetMaxThread Error", "Error :", ex);
                 }
-                m_strDestPathToSave = txDestinationPath.Text.ToString();
+                // The files as btnExport_Click read them from the grid.
+                object[] nsfFiles = (object[])e.Argument;
 
                 // Set before any work item is queued, so a fast worker cannot take the count to
                 // zero while later files are still being queued.
-                m_siNumBusy = dgvNsfFile.RowCount;
+                m_siNumBusy = nsfFiles.Length;
 
                 // The option list is a field, so it is cleared first: one export, one "EMAIL".
                 m_strMigrationOption.Clear();
                 m_strMigrationOption.Add("EMAIL");
 
-                for (int intForLoopNSFFileCnt = 0; intForLoopNSFFileCnt < dgvNsfFile.RowCount; intForLoopNSFFileCnt++)
+                for (int intForLoopNSFFileCnt = 0; intForLoopNSFFileCnt < nsfFiles.Length; intForLoopNSFFileCnt++)
                 {
                     try
                     {
@@ -614,10 +626,10 @@ namespace LotusNotesToMbox.Controls
                         SingleEvent = new ManualResetEvent(false);
                         // Rows are checked only for a non-empty destination. An empty row value
                         // would throw in ToString and be logged by the catch below.
-                        if (txDestinationPath.Text != "" && dgvNsfFile.Rows.Count != 0)
+                        if (m_strDestPathToSave != "" && nsfFiles.Length != 0)
                         {
                             objNSFReader = new NSFReader();
-                            m_strNsfFilePath = dgvNsfFile.Rows[intForLoopNSFFileCnt].Cells[0].Value.ToString();
+                            m_strNsfFilePath = nsfFiles[intForLoopNSFFileCnt].ToString();
                             // Each work item gets its own reader and paths, so workers do not
                             // share a reader.
                             ThreadPoolData data = new ThreadPoolData(m_strNsfFilePath, m_strDestPathToSave, objNSFReader);
@@ -629,12 +641,15 @@ namespace LotusNotesToMbox.Controls
                         else
                         {
                             Gadgets.Util.ShowAlert("Error", "Please browse NSF file and destination path", "Destination Path Error", Gadgets.Choice.OK, Gadgets.IconType.ERROR);
+                            // A file that is not queued counts as done, so the wait below ends.
+                            if (Interlocked.Decrement(ref m_siNumBusy) == 0) { SingleEvent.Set(); }
                         }
 
                     }
                     catch (Exception ex)
                     {
                         m_LogFile.Error("Exceprion in for Loop >> " + ex.Message + ex.StackTrace);
+                        if (Interlocked.Decrement(ref m_siNumBusy) == 0) { SingleEvent.Set(); }
                     }
                 }
                 // Blocks the background thread until all queued conversions have run. Completion
@@ -734,9 +749,9 @@ namespace LotusNotesToMbox.Controls
 
                     System.IO.Directory.CreateDirectory(pathstring);
                     MessageClassNSF.DestinationPath = pathstring;
-                    // The radio button is read for each file on the worker thread, and the value
-                    // is copied into both the instance field and the static MessageClassNSF flag.
-                    if (rdbFolderYes.Checked == true)
+                    // The hierarchy choice that btnExport_Click read from the radio button is
+                    // copied into the static MessageClassNSF flag for each file.
+                    if (m_maintainFolderHier == true)
                     {
                         m_maintainFolderHier = true;
                         MessageClassNSF.maintainFolderHierchies = true;
@@ -751,7 +766,7 @@ namespace LotusNotesToMbox.Controls
                     {
                         Gadgets.Util.ShowAlert("Error", "Please browse NSF file", "BrowseNSFFile", Gadgets.Choice.OK, Gadgets.IconType.ERROR);
                     }
-                    if (txDestinationPath.Text == "")
+                    if (p_strDestPathToSave == "")
                     {
 
                         Gadgets.Util.ShowAlert("Error", "Please browse destination path", "Destination Path Error", Gadgets.Choice.OK, Gadgets.IconType.ERROR);
@@ -857,7 +872,7 @@ namespace LotusNotesToMbox.Controls
                     LotusNotesToMbox.Common.MessageClass.checkMigrationAbort = "yes";
                    
                     string appPath = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase;
-                    appPath = System.IO.Path.GetDirectoryName(appPath.Replace(@"file:/", ""));
+                    appPath = System.IO.Path.GetDirectoryName(new Uri(appPath).LocalPath);
                     // Removes the folder that MessageClassNSF recorded for deletion, which is the
                     // partial output of the run being aborted.
                     DeleteDirectory(MessageClassNSF.DestinationFoldertodelete);
@@ -878,6 +893,8 @@ namespace LotusNotesToMbox.Controls
             ObjectHolder.obj_MainForm.menuStrip1.Enabled = true;
             ObjectHolder.obj_MainForm.Menu_Open.Enabled = true;
             ObjectHolder.obj_MainForm.Menu_Home.Enabled = false;
+            // This screen is disposed once its click is done, not only detached.
+            ObjectHolder.obj_MainForm.BeginInvoke(new MethodInvoker(Dispose));
         }
 
         private void mainPanel_Paint(object sender, PaintEventArgs e)
