@@ -38,8 +38,6 @@ namespace LotusNotesToMbox.Controls
 
         bool m_maintainFolderHier;
 
-        bool result = false;
-
         int m_siNumBusy = 0;
 
         ArrayList m_strMigrationOption = new ArrayList();
