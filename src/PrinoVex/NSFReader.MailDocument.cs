@@ -20,11 +20,11 @@ namespace PrinoVex
   private void accessMailDocument(string p_AttachmentPath, NotesDocument MailDoc, string FolderName, string p_DestFolderName, int p_Cnt, string p_FolderName, 
     string P_strDestPath)
   {
-   string text2 = "";
-   string text3 = "";
+   string subject = "";
+   string noteId = "";
    try
    {
-    text3 = MailDoc.NoteID;
+    noteId = MailDoc.NoteID;
     bool isDeleted = false;
     // If reading IsDeleted fails, the failure is logged and the document is treated as not
     // deleted.
@@ -37,19 +37,19 @@ namespace PrinoVex
      ExceptionLogger.LogError(m_ClassName, StringTable.Get(24692), ex);
     }
     readMailAttribute(MailDoc, StringTable.Get(24762));
-    string s_From = readMailAttribute(MailDoc, StringTable.Get(24802));
-    string str = readMailAttribute(MailDoc, StringTable.Get(24814));
-    string text4 = readMailAttribute(MailDoc, StringTable.Get(24826));
+    string form = readMailAttribute(MailDoc, StringTable.Get(24802));
+    string from = readMailAttribute(MailDoc, StringTable.Get(24814));
+    string fromOverride = readMailAttribute(MailDoc, StringTable.Get(24826));
     // The second attribute replaces the first only when it is non-empty and differs from the
     // sentinel string.
-    if (text4 != null && text4 != "" && text4 != StringTable.Get(24846))
+    if (fromOverride != null && fromOverride != "" && fromOverride != StringTable.Get(24846))
     {
-     str = text4;
+     from = fromOverride;
     }
-    string text5 = null;
-    string text6 = null;
-    string text7 = null;
-    string text8 = null;
+    string sendTo = null;
+    string firstTo = null;
+    string firstOtherTo = null;
+    string toEntry = null;
     try
     {
      // Each recipient list is tried in turn. A list is used only if its first entry is non-null,
@@ -58,394 +58,391 @@ namespace PrinoVex
      // another separator would stay on the end.
      if (((object[])MailDoc.GetItemValue(StringTable.Get(24852))).Length > 0)
      {
-      text6 = ((object[])MailDoc.GetItemValue(StringTable.Get(24868)))[0] as string;
-      if (text6 != null && text6 != StringTable.Get(24884) && text6 != "")
+      firstTo = ((object[])MailDoc.GetItemValue(StringTable.Get(24868)))[0] as string;
+      if (firstTo != null && firstTo != StringTable.Get(24884) && firstTo != "")
       {
-       int num = 0;
-       while (num < ((object[])MailDoc.GetItemValue(StringTable.Get(24912))).Length)
+       int i = 0;
+       while (i < ((object[])MailDoc.GetItemValue(StringTable.Get(24912))).Length)
        {
-        text8 = ((object[])MailDoc.GetItemValue(StringTable.Get(24890)))[num] as string;
-        if (text8 != null)
+        toEntry = ((object[])MailDoc.GetItemValue(StringTable.Get(24890)))[i] as string;
+        if (toEntry != null)
         {
-         text5 = text5 + text8 + StringTable.Get(24906);
+         sendTo = sendTo + toEntry + StringTable.Get(24906);
         }
-        text8 = null;
+        toEntry = null;
         // An overflow in checked arithmetic throws. The catch below logs it, and the list keeps
         // whatever was built so far.
         checked
         {
-         num++;
+         i++;
         }
        }
-       if (text5 != null && text5 != "")
+       if (sendTo != null && sendTo != "")
        {
-        text5 = text5.TrimEnd(new char[] { ';' });
+        sendTo = sendTo.TrimEnd(new char[] { ';' });
        }
       }
       else if (((object[])MailDoc.GetItemValue(StringTable.Get(24928))).Length > 0)
       {
-       text7 = ((object[])MailDoc.GetItemValue(StringTable.Get(24952)))[0] as string;
-       if (text7 != null && text7 != StringTable.Get(24976) && text7 != "")
+       firstOtherTo = ((object[])MailDoc.GetItemValue(StringTable.Get(24952)))[0] as string;
+       if (firstOtherTo != null && firstOtherTo != StringTable.Get(24976) && firstOtherTo != "")
        {
-        int num2 = 0;
-        while (num2 < ((object[])MailDoc.GetItemValue(StringTable.Get(25018))).Length)
+        int i = 0;
+        while (i < ((object[])MailDoc.GetItemValue(StringTable.Get(25018))).Length)
         {
-         text8 = ((object[])MailDoc.GetItemValue(StringTable.Get(24982)))[num2] as string;
-         if (text8 != null && text8 != "" && text8 != StringTable.Get(25006))
+         toEntry = ((object[])MailDoc.GetItemValue(StringTable.Get(24982)))[i] as string;
+         if (toEntry != null && toEntry != "" && toEntry != StringTable.Get(25006))
          {
-          text5 = text5 + text8 + StringTable.Get(25012);
+          sendTo = sendTo + toEntry + StringTable.Get(25012);
          }
-         text8 = null;
+         toEntry = null;
          checked
          {
-          num2++;
+          i++;
          }
         }
-        if (text5 != null && text5 != "")
+        if (sendTo != null && sendTo != "")
         {
-         text5 = text5.TrimEnd(new char[] { ';' });
+         sendTo = sendTo.TrimEnd(new char[] { ';' });
         }
        }
        else
        {
-        text5 = readMailAttribute(MailDoc, StringTable.Get(25042));
+        sendTo = readMailAttribute(MailDoc, StringTable.Get(25042));
        }
       }
      }
      else if (((object[])MailDoc.GetItemValue(StringTable.Get(25066))).Length > 0)
      {
-      text7 = ((object[])MailDoc.GetItemValue(StringTable.Get(25090)))[0] as string;
-      if (text7 != null && text7 != StringTable.Get(25114) && text7 != "")
+      firstOtherTo = ((object[])MailDoc.GetItemValue(StringTable.Get(25090)))[0] as string;
+      if (firstOtherTo != null && firstOtherTo != StringTable.Get(25114) && firstOtherTo != "")
       {
-       int num3 = 0;
-       while (num3 < ((object[])MailDoc.GetItemValue(StringTable.Get(25156))).Length)
+       int i = 0;
+       while (i < ((object[])MailDoc.GetItemValue(StringTable.Get(25156))).Length)
        {
-        text8 = ((object[])MailDoc.GetItemValue(StringTable.Get(25120)))[num3] as string;
-        if (text8 != null && text8 != "" && text8 != StringTable.Get(25144))
+        toEntry = ((object[])MailDoc.GetItemValue(StringTable.Get(25120)))[i] as string;
+        if (toEntry != null && toEntry != "" && toEntry != StringTable.Get(25144))
         {
-         text5 = text5 + text8 + StringTable.Get(25150);
+         sendTo = sendTo + toEntry + StringTable.Get(25150);
         }
-        text8 = null;
+        toEntry = null;
         checked
         {
-         num3++;
+         i++;
         }
        }
-       if (text5 != null && text5 != "")
+       if (sendTo != null && sendTo != "")
        {
-        text5 = text5.TrimEnd(new char[] { ';' });
+        sendTo = sendTo.TrimEnd(new char[] { ';' });
        }
       }
       else
       {
-       text5 = readMailAttribute(MailDoc, StringTable.Get(25180));
+       sendTo = readMailAttribute(MailDoc, StringTable.Get(25180));
       }
      }
      else
      {
       // No list items at all gives an empty string rather than null.
-      text5 = "";
+      sendTo = "";
      }
     }
-    catch (Exception ex2)
+    catch (Exception ex)
     {
-     ExceptionLogger.LogError(m_ClassName, StringTable.Get(25204), ex2);
+     ExceptionLogger.LogError(m_ClassName, StringTable.Get(25204), ex);
     }
-    // text8 is reused here as the accumulator for the second list. The earlier loop always leaves
-    // it null, so this list starts empty.
-    text8 = null;
-    string text9 = null;
-    string text10 = null;
-    string text11 = null;
+    string copyTo = null;
+    string ccEntry = null;
+    string firstCc = null;
+    string firstOtherCc = null;
     try
     {
      if (((object[])MailDoc.GetItemValue(StringTable.Get(25268))).Length > 0)
      {
-      text10 = ((object[])MailDoc.GetItemValue(StringTable.Get(25284)))[0] as string;
-      if (text10 != null && text10 != StringTable.Get(25300) && text10 != "")
+      firstCc = ((object[])MailDoc.GetItemValue(StringTable.Get(25284)))[0] as string;
+      if (firstCc != null && firstCc != StringTable.Get(25300) && firstCc != "")
       {
-       int num4 = 0;
-       while (num4 < ((object[])MailDoc.GetItemValue(StringTable.Get(25328))).Length)
+       int i = 0;
+       while (i < ((object[])MailDoc.GetItemValue(StringTable.Get(25328))).Length)
        {
-        text9 = ((object[])MailDoc.GetItemValue(StringTable.Get(25306)))[num4] as string;
-        if (text9 != null)
+        ccEntry = ((object[])MailDoc.GetItemValue(StringTable.Get(25306)))[i] as string;
+        if (ccEntry != null)
         {
-         text8 = text8 + text9 + StringTable.Get(25322);
+         copyTo = copyTo + ccEntry + StringTable.Get(25322);
         }
-        text9 = null;
+        ccEntry = null;
         checked
         {
-         num4++;
+         i++;
         }
        }
-       if (text8 != null && text8 != "")
+       if (copyTo != null && copyTo != "")
        {
-        text8 = text8.TrimEnd(new char[] { ';' });
+        copyTo = copyTo.TrimEnd(new char[] { ';' });
        }
       }
       else if (((object[])MailDoc.GetItemValue(StringTable.Get(25344))).Length > 0)
       {
-       text11 = ((object[])MailDoc.GetItemValue(StringTable.Get(25368)))[0] as string;
-       if (text11 != null && text11 != StringTable.Get(25392) && text11 != "")
+       firstOtherCc = ((object[])MailDoc.GetItemValue(StringTable.Get(25368)))[0] as string;
+       if (firstOtherCc != null && firstOtherCc != StringTable.Get(25392) && firstOtherCc != "")
        {
-        int num5 = 0;
-        while (num5 < ((object[])MailDoc.GetItemValue(StringTable.Get(25434))).Length)
+        int i = 0;
+        while (i < ((object[])MailDoc.GetItemValue(StringTable.Get(25434))).Length)
         {
-         text9 = ((object[])MailDoc.GetItemValue(StringTable.Get(25398)))[num5] as string;
-         if (text9 != null && text9 != "" && text9 != StringTable.Get(25422))
+         ccEntry = ((object[])MailDoc.GetItemValue(StringTable.Get(25398)))[i] as string;
+         if (ccEntry != null && ccEntry != "" && ccEntry != StringTable.Get(25422))
          {
-          text8 = text8 + text9 + StringTable.Get(25428);
+          copyTo = copyTo + ccEntry + StringTable.Get(25428);
          }
-         text9 = null;
+         ccEntry = null;
          checked
          {
-          num5++;
+          i++;
          }
         }
-        if (text8 != null && text8 != "")
+        if (copyTo != null && copyTo != "")
         {
-         text8 = text8.TrimEnd(new char[] { ';' });
+         copyTo = copyTo.TrimEnd(new char[] { ';' });
         }
        }
        else
        {
-        text8 = readMailAttribute(MailDoc, StringTable.Get(25458));
+        copyTo = readMailAttribute(MailDoc, StringTable.Get(25458));
        }
       }
      }
      else if (((object[])MailDoc.GetItemValue(StringTable.Get(25482))).Length > 0)
      {
-      text11 = ((object[])MailDoc.GetItemValue(StringTable.Get(25506)))[0] as string;
-      if (text11 != null && text11 != StringTable.Get(25530) && text11 != "")
+      firstOtherCc = ((object[])MailDoc.GetItemValue(StringTable.Get(25506)))[0] as string;
+      if (firstOtherCc != null && firstOtherCc != StringTable.Get(25530) && firstOtherCc != "")
       {
-       int num6 = 0;
-       while (num6 < ((object[])MailDoc.GetItemValue(StringTable.Get(25572))).Length)
+       int i = 0;
+       while (i < ((object[])MailDoc.GetItemValue(StringTable.Get(25572))).Length)
        {
-        text9 = ((object[])MailDoc.GetItemValue(StringTable.Get(25536)))[num6] as string;
-        if (text9 != null && text9 != "" && text9 != StringTable.Get(25560))
+        ccEntry = ((object[])MailDoc.GetItemValue(StringTable.Get(25536)))[i] as string;
+        if (ccEntry != null && ccEntry != "" && ccEntry != StringTable.Get(25560))
         {
-         text8 = text8 + text9 + StringTable.Get(25566);
+         copyTo = copyTo + ccEntry + StringTable.Get(25566);
         }
-        text9 = null;
+        ccEntry = null;
         checked
         {
-         num6++;
+         i++;
         }
        }
-       if (text8 != null && text8 != "")
+       if (copyTo != null && copyTo != "")
        {
-        text8 = text8.TrimEnd(new char[] { ';' });
+        copyTo = copyTo.TrimEnd(new char[] { ';' });
        }
       }
       else
       {
-       text8 = readMailAttribute(MailDoc, StringTable.Get(25596));
+       copyTo = readMailAttribute(MailDoc, StringTable.Get(25596));
       }
      }
      else
      {
-      text8 = "";
+      copyTo = "";
      }
     }
-    catch (Exception ex3)
+    catch (Exception ex)
     {
-     ExceptionLogger.LogError(m_ClassName, StringTable.Get(25620), ex3);
+     ExceptionLogger.LogError(m_ClassName, StringTable.Get(25620), ex);
     }
-    // text11 is cleared before it becomes the accumulator for the third list.
-    text11 = null;
-    string text12 = null;
-    string text13 = null;
+    string blindCopyTo = null;
+    string firstBcc = null;
+    string bccEntry = null;
     try
     {
      if (((object[])MailDoc.GetItemValue(StringTable.Get(25692))).Length > 0)
      {
-      text12 = ((object[])MailDoc.GetItemValue(StringTable.Get(25718)))[0] as string;
-      if (text12 != null && text12 != "")
+      firstBcc = ((object[])MailDoc.GetItemValue(StringTable.Get(25718)))[0] as string;
+      if (firstBcc != null && firstBcc != "")
       {
-       int num7 = 0;
-       while (num7 < ((object[])MailDoc.GetItemValue(StringTable.Get(25782))).Length)
+       int i = 0;
+       while (i < ((object[])MailDoc.GetItemValue(StringTable.Get(25782))).Length)
        {
-        text13 = ((object[])MailDoc.GetItemValue(StringTable.Get(25744)))[num7] as string;
-        if (text13 != null && text13 != "" && text13 != StringTable.Get(25770))
+        bccEntry = ((object[])MailDoc.GetItemValue(StringTable.Get(25744)))[i] as string;
+        if (bccEntry != null && bccEntry != "" && bccEntry != StringTable.Get(25770))
         {
-         text11 = text11 + text13 + StringTable.Get(25776);
+         blindCopyTo = blindCopyTo + bccEntry + StringTable.Get(25776);
         }
-        text13 = null;
+        bccEntry = null;
         checked
         {
-         num7++;
+         i++;
         }
        }
-       if (text11 != null && text11 != "")
+       if (blindCopyTo != null && blindCopyTo != "")
        {
-        text11 = text11.TrimEnd(new char[] { ';' });
+        blindCopyTo = blindCopyTo.TrimEnd(new char[] { ';' });
        }
        else
        {
-        text11 = readMailAttribute(MailDoc, StringTable.Get(25808));
+        blindCopyTo = readMailAttribute(MailDoc, StringTable.Get(25808));
        }
       }
       else
       {
-       text11 = readMailAttribute(MailDoc, StringTable.Get(25842));
+       blindCopyTo = readMailAttribute(MailDoc, StringTable.Get(25842));
       }
      }
      else
      {
-      text11 = readMailAttribute(MailDoc, StringTable.Get(25868));
+      blindCopyTo = readMailAttribute(MailDoc, StringTable.Get(25868));
      }
     }
-    catch (Exception ex4)
+    catch (Exception ex)
     {
-     ExceptionLogger.LogError(m_ClassName, StringTable.Get(25904), ex4);
+     ExceptionLogger.LogError(m_ClassName, StringTable.Get(25904), ex);
     }
-    text2 = readMailAttribute(MailDoc, StringTable.Get(25978));
-    DateTime min = DateTime.MinValue;
+    subject = readMailAttribute(MailDoc, StringTable.Get(25978));
+    DateTime deliveredDate = DateTime.MinValue;
     try
     {
-     // Indexing [0] on an empty item array throws. The catch then leaves the date at
+     // Indexing [0] on an empty item parts throws. The catch then leaves the date at
      // DateTime.MinValue, which acts as the "no date" value.
      if (!((object[])MailDoc.GetItemValue(StringTable.Get(25996)))[0].Equals(DBNull.Value))
      {
       if (!string.IsNullOrEmpty(((object[])MailDoc.GetItemValue(StringTable.Get(26026)))[0].ToString()))
       {
-       min = (DateTime)((object[])MailDoc.GetItemValue(StringTable.Get(26056)))[0];
+       deliveredDate = (DateTime)((object[])MailDoc.GetItemValue(StringTable.Get(26056)))[0];
       }
       else if (!((object[])MailDoc.GetItemValue(StringTable.Get(26086)))[0].Equals(DBNull.Value) && !string.IsNullOrEmpty(MailDoc.Created.ToString()))
       {
        // The creation time is used as a fallback only when the first item's text is empty.
-       min = (DateTime)MailDoc.Created;
+       deliveredDate = (DateTime)MailDoc.Created;
       }
      }
     }
-    catch (Exception ex5)
+    catch (Exception ex)
     {
-     ExceptionLogger.LogError(m_ClassName, StringTable.Get(26104), ex5);
+     ExceptionLogger.LogError(m_ClassName, StringTable.Get(26104), ex);
     }
     // This item, when present, overwrites the date chosen above, so it takes precedence.
     try
     {
      if (!((object[])MailDoc.GetItemValue(StringTable.Get(26182)))[0].Equals(DBNull.Value) && !string.IsNullOrEmpty(((object[])MailDoc.GetItemValue(StringTable.Get(26206)))[0].ToString()))
      {
-      min = (DateTime)((object[])MailDoc.GetItemValue(StringTable.Get(26230)))[0];
+      deliveredDate = (DateTime)((object[])MailDoc.GetItemValue(StringTable.Get(26230)))[0];
      }
     }
-    catch (Exception ex6)
+    catch (Exception ex)
     {
-     ExceptionLogger.LogError(m_ClassName, StringTable.Get(26254), ex6);
+     ExceptionLogger.LogError(m_ClassName, StringTable.Get(26254), ex);
     }
-    DateTime min2 = DateTime.MinValue;
+    DateTime unusedDate1 = DateTime.MinValue;
     try
     {
      if (!((object[])MailDoc.GetItemValue(StringTable.Get(26326)))[0].Equals(DBNull.Value) && !string.IsNullOrEmpty(((object[])MailDoc.GetItemValue(StringTable.Get(26356)))[0].ToString()))
      {
-      min2 = (DateTime)((object[])MailDoc.GetItemValue(StringTable.Get(26386)))[0];
+      unusedDate1 = (DateTime)((object[])MailDoc.GetItemValue(StringTable.Get(26386)))[0];
      }
     }
-    catch (Exception ex7)
+    catch (Exception ex)
     {
-     ExceptionLogger.LogError(m_ClassName, StringTable.Get(26416), ex7);
+     ExceptionLogger.LogError(m_ClassName, StringTable.Get(26416), ex);
     }
-    DateTime min3 = DateTime.MinValue;
+    DateTime unusedDate2 = DateTime.MinValue;
     try
     {
      if (!((object[])MailDoc.GetItemValue(StringTable.Get(26494)))[0].Equals(DBNull.Value) && !string.IsNullOrEmpty(((object[])MailDoc.GetItemValue(StringTable.Get(26528)))[0].ToString()))
      {
-      min3 = (DateTime)((object[])MailDoc.GetItemValue(StringTable.Get(26562)))[0];
+      unusedDate2 = (DateTime)((object[])MailDoc.GetItemValue(StringTable.Get(26562)))[0];
      }
     }
-    catch (Exception ex8)
+    catch (Exception ex)
     {
-     ExceptionLogger.LogError(m_ClassName, StringTable.Get(26596), ex8);
+     ExceptionLogger.LogError(m_ClassName, StringTable.Get(26596), ex);
     }
-    DateTime min4 = DateTime.MinValue;
+    DateTime unusedDate3 = DateTime.MinValue;
     try
     {
      if (!((object[])MailDoc.GetItemValue(StringTable.Get(26678)))[0].Equals(DBNull.Value) && !string.IsNullOrEmpty(((object[])MailDoc.GetItemValue(StringTable.Get(26714)))[0].ToString()))
      {
-      min4 = (DateTime)((object[])MailDoc.GetItemValue(StringTable.Get(26750)))[0];
+      unusedDate3 = (DateTime)((object[])MailDoc.GetItemValue(StringTable.Get(26750)))[0];
      }
     }
-    catch (Exception ex9)
+    catch (Exception ex)
     {
-     ExceptionLogger.LogError(m_ClassName, StringTable.Get(26786), ex9);
+     ExceptionLogger.LogError(m_ClassName, StringTable.Get(26786), ex);
     }
-    DateTime min5 = DateTime.MinValue;
+    DateTime unusedDate4 = DateTime.MinValue;
     try
     {
      if (!((object[])MailDoc.GetItemValue(StringTable.Get(26878)))[0].Equals(DBNull.Value) && !string.IsNullOrEmpty(((object[])MailDoc.GetItemValue(StringTable.Get(26902)))[0].ToString()))
      {
-      min5 = (DateTime)((object[])MailDoc.GetItemValue(StringTable.Get(26926)))[0];
+      unusedDate4 = (DateTime)((object[])MailDoc.GetItemValue(StringTable.Get(26926)))[0];
      }
     }
-    catch (Exception ex10)
+    catch (Exception ex)
     {
-     ExceptionLogger.LogError(m_ClassName, StringTable.Get(26950), ex10);
+     ExceptionLogger.LogError(m_ClassName, StringTable.Get(26950), ex);
     }
-    DateTime min6 = DateTime.MinValue;
+    DateTime unusedDate5 = DateTime.MinValue;
     try
     {
      if (!((object[])MailDoc.GetItemValue(StringTable.Get(27028)))[0].Equals(DBNull.Value) && !string.IsNullOrEmpty(((object[])MailDoc.GetItemValue(StringTable.Get(27054)))[0].ToString()))
      {
-      min6 = (DateTime)((object[])MailDoc.GetItemValue(StringTable.Get(27080)))[0];
+      unusedDate5 = (DateTime)((object[])MailDoc.GetItemValue(StringTable.Get(27080)))[0];
      }
     }
-    catch (Exception ex11)
+    catch (Exception ex)
     {
-     ExceptionLogger.LogError(m_ClassName, StringTable.Get(27106), ex11);
+     ExceptionLogger.LogError(m_ClassName, StringTable.Get(27106), ex);
     }
-    DateTime min7 = DateTime.MinValue;
+    DateTime created = DateTime.MinValue;
     try
     {
-     // If Created cannot be read, min7 stays at DateTime.MinValue.
-     min7 = (DateTime)MailDoc.Created;
+     // If Created cannot be read, created stays at DateTime.MinValue.
+     created = (DateTime)MailDoc.Created;
     }
-    catch (Exception ex12)
+    catch (Exception ex)
     {
-     ExceptionLogger.LogError(m_ClassName, StringTable.Get(27180), ex12);
+     ExceptionLogger.LogError(m_ClassName, StringTable.Get(27180), ex);
     }
-    int num9 = 0;
-    string text14 = "";
-    string text15 = "";
-    string text16 = "";
-    text16 = readMailAttribute(MailDoc, StringTable.Get(27260));
+    int deliveryPriority = 0;
+    string body = "";
+    string bodyFormat = "";
+    string bodyText = "";
+    bodyText = readMailAttribute(MailDoc, StringTable.Get(27260));
     // The fixed label and the value are set only when the attribute exists. A null result leaves
     // both as empty strings.
-    if (text16 != null)
+    if (bodyText != null)
     {
-     text15 = StringTable.Get(27272);
-     text14 = text16;
+     bodyFormat = StringTable.Get(27272);
+     body = bodyText;
     }
     else
     {
-     text15 = "";
-     text14 = "";
+     bodyFormat = "";
+     body = "";
     }
-    string text17 = readMailAttribute(MailDoc, StringTable.Get(27292));
-    string text18 = null;
-    if (text17 != "" && text17 != null)
+    string receivedText = readMailAttribute(MailDoc, StringTable.Get(27292));
+    string received = null;
+    if (receivedText != "" && receivedText != null)
     {
      // Only the part after the last ';' is used. If it contains the marker string, it is split on
      // '-' and the second-to-last piece is kept. Otherwise it is split on '+' and the last piece
      // is kept. For example "x;a-b-c" gives "b" when the marker is present. A value with no '-' in
      // that case makes Length - 2 equal to -1, which throws and is caught by the outer handler.
-     string[] array = text17.Split(new char[] { ';' });
-     string text19 = array[checked(array.Length - 1)];
-     if (text19.Contains(StringTable.Get(27312)))
+     string[] parts = receivedText.Split(new char[] { ';' });
+     string lastReceived = parts[checked(parts.Length - 1)];
+     if (lastReceived.Contains(StringTable.Get(27312)))
      {
-      array = text19.Split(new char[] { '-' });
-      text18 = array[checked(array.Length - 2)];
+      parts = lastReceived.Split(new char[] { '-' });
+      received = parts[checked(parts.Length - 2)];
      }
      else
      {
-      array = text19.Split(new char[] { '+' });
-      text18 = array[checked(array.Length - 1)];
+      parts = lastReceived.Split(new char[] { '+' });
+      received = parts[checked(parts.Length - 1)];
      }
     }
     else
     {
      // An empty or null value is passed through unchanged.
-     text18 = text17;
+     received = receivedText;
     }
     try
     {
@@ -454,36 +451,34 @@ namespace PrinoVex
      // effect is a log entry.
      string.Concat(size.ToString(), StringTable.Get(27318));
     }
-    catch (Exception ex13)
+    catch (Exception ex)
     {
-     ExceptionLogger.LogError(m_ClassName, StringTable.Get(27328), ex13);
+     ExceptionLogger.LogError(m_ClassName, StringTable.Get(27328), ex);
     }
-    ArrayList arrayList = new ArrayList();
+    ArrayList attachments = new ArrayList();
     // Attachments are collected only when the document has the attachment item. Otherwise the list
     // starts empty.
     if (MailDoc.HasItem(StringTable.Get(27388)))
     {
-     arrayList = getMailAttachments(MailDoc, FolderName, p_AttachmentPath, text2);
+     attachments = getMailAttachments(MailDoc, FolderName, p_AttachmentPath, subject);
     }
-    ArrayList arrayList2 = null;
-    object obj = 0;
-    // The formula result is compared as text against obj.ToString(), which is "0". DXL extraction
-    // runs only on that result, and its paths are appended after any attachments found through the
-    // item check above.
-    object[] array2 = (object[])((NotesSession)m_LotesNotesSession).Evaluate(StringTable.Get(27402), MailDoc);
-    if (array2[0].ToString() == obj.ToString())
+    ArrayList inlineImages = null;
+    // The formula result is compared as text against "0". DXL extraction runs only on that result,
+    // and its paths are appended after any attachments found through the item check above.
+    object[] formulaResult = (object[])m_LotesNotesSession.Evaluate(StringTable.Get(27402), MailDoc);
+    if (formulaResult[0].ToString() == "0")
     {
-     arrayList2 = exportToDXLString(MailDoc, p_AttachmentPath);
-     foreach (string current in arrayList2)
+     inlineImages = exportToDXLString(MailDoc, p_AttachmentPath);
+     foreach (string imagePath in inlineImages)
      {
       try
       {
-       arrayList.Add(current);
+       attachments.Add(imagePath);
       }
-      catch (Exception ex14)
+      catch (Exception ex)
       {
-       ExceptionLogger.LogError(StringTable.Get(27436), StringTable.Get(27458) + ex14.Message);
-       ExceptionLogger.LogError(StringTable.Get(27498), StringTable.Get(27520) + ex14.StackTrace);
+       ExceptionLogger.LogError(StringTable.Get(27436), StringTable.Get(27458) + ex.Message);
+       ExceptionLogger.LogError(StringTable.Get(27498), StringTable.Get(27520) + ex.StackTrace);
       }
      }
     }
@@ -493,44 +488,44 @@ namespace PrinoVex
      // DXL attachments are added.
      ExceptionLogger.LogInformation(StringTable.Get(27560));
      ExceptionLogger.LogInformation(StringTable.Get(27734) + FolderName + StringTable.Get(27772));
-     ExceptionLogger.LogInformation(StringTable.Get(27832) + text2);
+     ExceptionLogger.LogInformation(StringTable.Get(27832) + subject);
      ExceptionLogger.LogInformation(StringTable.Get(27870));
     }
     string s_Priority = null;
     s_Priority = readMailAttribute(MailDoc, StringTable.Get(28044));
-    // num9 starts at 0 and is the value passed in when the priority attribute is absent.
-    num9 = getDeliveryPriority(num9, s_Priority);
+    // deliveryPriority starts at 0 and is the value passed in when the priority attribute is absent.
+    deliveryPriority = getDeliveryPriority(deliveryPriority, s_Priority);
     readMailAttribute(MailDoc, StringTable.Get(28080));
     readMailAttribute(MailDoc, StringTable.Get(28130));
-    DateTime min8 = DateTime.MinValue;
+    DateTime unusedDate6 = DateTime.MinValue;
     try
     {
      if (!((object[])MailDoc.GetItemValue(StringTable.Get(28172)))[0].Equals(DBNull.Value))
      {
       if (!string.IsNullOrEmpty(((object[])MailDoc.GetItemValue(StringTable.Get(28200)))[0].ToString()))
       {
-       min8 = (DateTime)((object[])MailDoc.GetItemValue(StringTable.Get(28228)))[0];
+       unusedDate6 = (DateTime)((object[])MailDoc.GetItemValue(StringTable.Get(28228)))[0];
       }
      }
     }
-    catch (Exception ex15)
+    catch (Exception ex)
     {
-     ExceptionLogger.LogError(m_ClassName, StringTable.Get(28256), ex15);
+     ExceptionLogger.LogError(m_ClassName, StringTable.Get(28256), ex);
     }
-    DateTime min9 = DateTime.MinValue;
+    DateTime unusedDate7 = DateTime.MinValue;
     try
     {
      if (!((object[])MailDoc.GetItemValue(StringTable.Get(28336)))[0].Equals(DBNull.Value))
      {
       if (!string.IsNullOrEmpty(((object[])MailDoc.GetItemValue(StringTable.Get(28364)))[0].ToString()))
       {
-       min9 = (DateTime)((object[])MailDoc.GetItemValue(StringTable.Get(28392)))[0];
+       unusedDate7 = (DateTime)((object[])MailDoc.GetItemValue(StringTable.Get(28392)))[0];
       }
      }
     }
-    catch (Exception ex16)
+    catch (Exception ex)
     {
-     ExceptionLogger.LogError(m_ClassName, StringTable.Get(28420), ex16);
+     ExceptionLogger.LogError(m_ClassName, StringTable.Get(28420), ex);
     }
     // Progress is reported for both names when each is non-empty, so one document can raise two
     // reports.
@@ -560,7 +555,7 @@ namespace PrinoVex
       {
        if (DemoCount > 0)
        {
-        exportToEml(text18, min, s_From, str, text5, text8, text11, text2, text14, text15, isDeleted, arrayList, p_DestFolderName, p_Cnt, text3, FolderName, p_FolderName, P_strDestPath);
+        exportToEml(received, deliveredDate, form, from, sendTo, copyTo, blindCopyTo, subject, body, bodyFormat, isDeleted, attachments, p_DestFolderName, p_Cnt, noteId, FolderName, p_FolderName, P_strDestPath);
         DemoCount--;
        }
       }
@@ -572,7 +567,7 @@ namespace PrinoVex
        DemoCount = 15;
        if (DemoCount > 0)
        {
-        exportToEml(text18, min, s_From, str, text5, text8, text11, text2, text14, text15, isDeleted, arrayList, p_DestFolderName, p_Cnt, text3, FolderName, p_FolderName, P_strDestPath);
+        exportToEml(received, deliveredDate, form, from, sendTo, copyTo, blindCopyTo, subject, body, bodyFormat, isDeleted, attachments, p_DestFolderName, p_Cnt, noteId, FolderName, p_FolderName, P_strDestPath);
         DemoCount--;
        }
       }
@@ -590,7 +585,7 @@ namespace PrinoVex
       {
        if (DemoCount > 0)
        {
-        exportToEml(text18, min, s_From, str, text5, text8, text11, text2, text14, text15, isDeleted, arrayList, p_DestFolderName, p_Cnt, text3, FolderName, p_FolderName, P_strDestPath);
+        exportToEml(received, deliveredDate, form, from, sendTo, copyTo, blindCopyTo, subject, body, bodyFormat, isDeleted, attachments, p_DestFolderName, p_Cnt, noteId, FolderName, p_FolderName, P_strDestPath);
         DemoCount--;
        }
       }
@@ -600,7 +595,7 @@ namespace PrinoVex
        DemoCount = 15;
        if (DemoCount > 0)
        {
-        exportToEml(text18, min, s_From, str, text5, text8, text11, text2, text14, text15, isDeleted, arrayList, p_DestFolderName, p_Cnt, text3, FolderName, p_FolderName, P_strDestPath);
+        exportToEml(received, deliveredDate, form, from, sendTo, copyTo, blindCopyTo, subject, body, bodyFormat, isDeleted, attachments, p_DestFolderName, p_Cnt, noteId, FolderName, p_FolderName, P_strDestPath);
         DemoCount--;
        }
       }
@@ -609,14 +604,14 @@ namespace PrinoVex
     else
     {
      // Licensed mode exports every document with no quota.
-     exportToEml(text18, min, s_From, str, text5, text8, text11, text2, text14, text15, isDeleted, arrayList, p_DestFolderName, p_Cnt, text3, FolderName, p_FolderName, P_strDestPath);
+     exportToEml(received, deliveredDate, form, from, sendTo, copyTo, blindCopyTo, subject, body, bodyFormat, isDeleted, attachments, p_DestFolderName, p_Cnt, noteId, FolderName, p_FolderName, P_strDestPath);
     }
    }
-   catch (Exception ex17)
+   catch (Exception ex)
    {
-    ExceptionLogger.LogError(m_ClassName, StringTable.Get(28496), ex17);
+    ExceptionLogger.LogError(m_ClassName, StringTable.Get(28496), ex);
     ExceptionLogger.LogInformation(StringTable.Get(28536) + FolderName);
-    ExceptionLogger.LogInformation(StringTable.Get(28574) + text2);
+    ExceptionLogger.LogInformation(StringTable.Get(28574) + subject);
    }
    finally
    {
