@@ -36,14 +36,14 @@ namespace PrinoVex
 
                 // get noteid of notesDoc object
                 string id = notesDoc.NoteID;
-                string strRecieverEmailId = readMailAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40588));    // read receiver email id
-                string strSenderEmailId = CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40600);
-                string attachpath = readMailAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40624));
-                string subject = readMailAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40642));
+                string body = readMailAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40588));
+                string bodyFormat = CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40600);
+                string subject = readMailAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40624));
+                string from = readMailAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40642));
                 string recipients = null;
 
-                string p_strReciever = null;
-                string p_strBcc = null;
+                string firstTo = null;
+                string firstOtherTo = null;
                 string p_strCc = null;
                 string temp = null;
 
@@ -58,8 +58,8 @@ namespace PrinoVex
                     // becomes an empty string.
                     if (((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40654))).Length > 0)
                     {
-                        p_strReciever = ((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40670)))[0] as String;
-                        if (p_strReciever != null && p_strReciever != CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40686) && p_strReciever != "")
+                        firstTo = ((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40670)))[0] as String;
+                        if (firstTo != null && firstTo != CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40686) && firstTo != "")
                         {
                             // GetItemValue runs again on every pass, so the loop bound and each
                             // element are re-read from the document rather than cached.
@@ -83,8 +83,8 @@ namespace PrinoVex
                         }
                         else if (((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40730))).Length > 0)
                         {
-                            p_strBcc = ((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40754)))[0] as String;
-                            if (p_strBcc != null && p_strBcc != CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40778) && p_strBcc != "")
+                            firstOtherTo = ((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40754)))[0] as String;
+                            if (firstOtherTo != null && firstOtherTo != CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40778) && firstOtherTo != "")
                             {
                                 for (int i = 0; i < ((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40820))).Length; i++)
                                 {
@@ -107,8 +107,8 @@ namespace PrinoVex
                     }
                     else if (((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40868))).Length > 0)
                     {
-                        p_strBcc = ((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40892)))[0] as String;
-                        if (p_strBcc != null && p_strBcc != CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40916) && p_strBcc != "")
+                        firstOtherTo = ((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40892)))[0] as String;
+                        if (firstOtherTo != null && firstOtherTo != CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40916) && firstOtherTo != "")
                         {
                             for (int i = 0; i < ((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(40958))).Length; i++)
                             {
@@ -136,19 +136,19 @@ namespace PrinoVex
                     ExceptionLogger.LogError(m_ClassName, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41006), ex);
                 }
 
-                string bccs = null;
-                string ccs = null;
+                string copyTo = null;
+                string firstCc = null;
 
                 try
                 {
-                    string bcc = null;
-                    // This block fills bccs with the same primary, secondary, readAttribute
-                    // fallback as the recipients block. ccs and bcc hold only the first value of
-                    // their items and are not passed on.
+                    string firstOtherCc = null;
+                    // This block fills copyTo with the same primary, secondary, readAttribute
+                    // fallback as the recipients block. firstCc and firstOtherCc hold only the
+                    // first value of their items and are not passed on.
                     if (((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41038))).Length > 0)
                     {
-                        ccs = ((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41054)))[0] as String;
-                        if (ccs != null && ccs != CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41070) && ccs != "")
+                        firstCc = ((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41054)))[0] as String;
+                        if (firstCc != null && firstCc != CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41070) && firstCc != "")
                         {
                             for (int i = 0; i < ((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41098))).Length; i++)
                             {
@@ -157,66 +157,66 @@ namespace PrinoVex
                                 {
                                     // A null value is skipped. Every other value, including an
                                     // empty string, is appended with a separator.
-                                    bccs += temp + CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41092);
+                                    copyTo += temp + CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41092);
                                 }
                                 temp = null;
                             }
-                            if (bccs != null && bccs != "")
-                                bccs = bccs.TrimEnd(';');
+                            if (copyTo != null && copyTo != "")
+                                copyTo = copyTo.TrimEnd(';');
                         }
                         else if (((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41114))).Length > 0)
                         {
-                            bcc = ((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41138)))[0] as String;
-                            if (bcc != null && bcc != CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41162) && bcc != "")
+                            firstOtherCc = ((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41138)))[0] as String;
+                            if (firstOtherCc != null && firstOtherCc != CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41162) && firstOtherCc != "")
                             {
                                 for (int i = 0; i < ((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41204))).Length; i++)
                                 {
                                     temp = ((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41168)))[i] as String;
                                     if (temp != null && temp != "" && temp != CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41192))
                                     {
-                                        bccs += temp + CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41198);
+                                        copyTo += temp + CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41198);
                                     }
                                     temp = null;
                                 }
-                                if (bccs != null && bccs != "")
-                                    bccs = bccs.TrimEnd(';');
+                                if (copyTo != null && copyTo != "")
+                                    copyTo = copyTo.TrimEnd(';');
                             }
                             else
-                                bccs = readMailAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41228));
+                                copyTo = readMailAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41228));
                         }
                     }
                     else if (((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41252))).Length > 0)
                     {
-                        bcc = ((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41276)))[0] as String;
-                        if (bcc != null && bcc != CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41300) && bcc != "")
+                        firstOtherCc = ((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41276)))[0] as String;
+                        if (firstOtherCc != null && firstOtherCc != CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41300) && firstOtherCc != "")
                         {
                             for (int i = 0; i < ((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41342))).Length; i++)
                             {
                                 temp = ((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41306)))[i] as String;
                                 if (temp != null && temp != "" && temp != CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41330))
                                 {
-                                    bccs += temp + CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41336);
+                                    copyTo += temp + CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41336);
                                 }
                                 temp = null;
                             }
-                            if (bccs != null && bccs != "")
-                                bccs = bccs.TrimEnd(';');
+                            if (copyTo != null && copyTo != "")
+                                copyTo = copyTo.TrimEnd(';');
                         }
                         else
-                            bccs = readMailAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41366));
+                            copyTo = readMailAttribute(notesDoc, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41366));
                     }
                     else
-                        bccs = "";
+                        copyTo = "";
                 }
                 catch (Exception ex)
                 {
-                    // As with recipients, a failure here is logged and bccs keeps its partial
+                    // As with recipients, a failure here is logged and copyTo keeps its partial
                     // value, so the entry is still exported.
                     ExceptionLogger.LogError(m_ClassName, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41390), ex);
                 }
 
                 string hideattendees = null;
-                string CCList = null;
+                string firstAttendee = null;
 
                 try
                 {
@@ -224,8 +224,8 @@ namespace PrinoVex
                     // same way. If the item has no values, it is an empty string.
                     if (((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41422))).Length > 0)
                     {
-                        CCList = ((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41448)))[0] as String;
-                        if (CCList != null && CCList != "")
+                        firstAttendee = ((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41448)))[0] as String;
+                        if (firstAttendee != null && firstAttendee != "")
                         {
                             for (int i = 0; i < ((object[])notesDoc.GetItemValue(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41512))).Length; i++)
                             {
@@ -299,10 +299,10 @@ namespace PrinoVex
 
                 // set attachments list if document has a mail-attachment attribute
                 if (notesDoc.HasItem(CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41794)))
-                    ArrayAttachments = this.getMailAttachments(notesDoc, f_strFolderName, p_AttachmentPath, attachpath);
+                    ArrayAttachments = this.getMailAttachments(notesDoc, f_strFolderName, p_AttachmentPath, subject);
 
                 // make eml
-                exportToEml("", sd, "", subject, recipients, bccs, hideattendees, attachpath, strRecieverEmailId, strSenderEmailId, bIsdeleted, ArrayAttachments, p_DestFolderPath, iIndex, Key, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41808), CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41818), CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41828));
+                exportToEml("", sd, "", from, recipients, copyTo, hideattendees, subject, body, bodyFormat, bIsdeleted, ArrayAttachments, p_DestFolderPath, iIndex, Key, CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41808), CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41818), CmD6QmcsgiPn76lhP6.LSH1IvEDia2sKbWgPr.ySdEOnZ47(41828));
             }
             catch (Exception ex)
             {
