@@ -18,11 +18,11 @@ namespace LotusNotesToMbox
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmMain));
             this.menuStrip1 = new System.Windows.Forms.MenuStrip();
-            this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-            this.closeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.fileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.homeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
-            this.toolStripMenuItem3 = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripMenuItem4 = new System.Windows.Forms.ToolStripMenuItem();
+            this.closeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.helpToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.aboutUsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.helpContentsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator12 = new System.Windows.Forms.ToolStripSeparator();
@@ -36,7 +36,7 @@ namespace LotusNotesToMbox
             this.mainToolBar = new System.Windows.Forms.ToolStrip();
             this.Menu_Home = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator5 = new System.Windows.Forms.ToolStripSeparator();
-            this.Menu_Open = new System.Windows.Forms.ToolStripButton();
+            this.Menu_Export = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
             this.Menu_ContactSupport = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator8 = new System.Windows.Forms.ToolStripSeparator();
@@ -58,46 +58,46 @@ namespace LotusNotesToMbox
             // menuStrip1
             // 
             this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.toolStripMenuItem1,
-            this.toolStripMenuItem4});
+            this.fileToolStripMenuItem,
+            this.helpToolStripMenuItem});
             this.menuStrip1.Location = new System.Drawing.Point(0, 0);
             this.menuStrip1.Name = "menuStrip1";
             this.menuStrip1.Size = new System.Drawing.Size(677, 24);
             this.menuStrip1.TabIndex = 3;
             this.menuStrip1.Text = "menuStrip1";
             // 
-            // toolStripMenuItem1
+            // fileToolStripMenuItem
             // 
-            this.toolStripMenuItem1.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.closeToolStripMenuItem,
+            this.fileToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.homeToolStripMenuItem,
             this.toolStripSeparator1,
-            this.toolStripMenuItem3});
-            this.toolStripMenuItem1.Name = "toolStripMenuItem1";
-            this.toolStripMenuItem1.Size = new System.Drawing.Size(37, 20);
-            this.toolStripMenuItem1.Text = "File";
+            this.closeToolStripMenuItem});
+            this.fileToolStripMenuItem.Name = "fileToolStripMenuItem";
+            this.fileToolStripMenuItem.Size = new System.Drawing.Size(37, 20);
+            this.fileToolStripMenuItem.Text = "File";
             // 
-            // closeToolStripMenuItem
+            // homeToolStripMenuItem
             // 
-            this.closeToolStripMenuItem.Name = "closeToolStripMenuItem";
-            this.closeToolStripMenuItem.Size = new System.Drawing.Size(98, 22);
-            this.closeToolStripMenuItem.Text = "Home";
-            this.closeToolStripMenuItem.Click += new System.EventHandler(this.toolStripMenuItem2_Click);
+            this.homeToolStripMenuItem.Name = "homeToolStripMenuItem";
+            this.homeToolStripMenuItem.Size = new System.Drawing.Size(98, 22);
+            this.homeToolStripMenuItem.Text = "Home";
+            this.homeToolStripMenuItem.Click += new System.EventHandler(this.homeToolStripMenuItem_Click);
             // 
             // toolStripSeparator1
             // 
             this.toolStripSeparator1.Name = "toolStripSeparator1";
             this.toolStripSeparator1.Size = new System.Drawing.Size(95, 6);
             // 
-            // toolStripMenuItem3
+            // closeToolStripMenuItem
             // 
-            this.toolStripMenuItem3.Name = "toolStripMenuItem3";
-            this.toolStripMenuItem3.Size = new System.Drawing.Size(98, 22);
-            this.toolStripMenuItem3.Text = "Close";
-            this.toolStripMenuItem3.Click += new System.EventHandler(this.toolStripMenuItem3_Click);
+            this.closeToolStripMenuItem.Name = "closeToolStripMenuItem";
+            this.closeToolStripMenuItem.Size = new System.Drawing.Size(98, 22);
+            this.closeToolStripMenuItem.Text = "Close";
+            this.closeToolStripMenuItem.Click += new System.EventHandler(this.closeToolStripMenuItem_Click);
             // 
-            // toolStripMenuItem4
+            // helpToolStripMenuItem
             // 
-            this.toolStripMenuItem4.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.helpToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.aboutUsToolStripMenuItem,
             this.helpContentsToolStripMenuItem,
             this.toolStripSeparator12,
@@ -108,9 +108,9 @@ namespace LotusNotesToMbox
             this.contactToolStripMenuItem,
             this.checkPrerequisiteToolStripMenuItem,
             this.registerPreRequisiteToolStripMenuItem});
-            this.toolStripMenuItem4.Name = "toolStripMenuItem4";
-            this.toolStripMenuItem4.Size = new System.Drawing.Size(46, 20);
-            this.toolStripMenuItem4.Text = "Help";
+            this.helpToolStripMenuItem.Name = "helpToolStripMenuItem";
+            this.helpToolStripMenuItem.Size = new System.Drawing.Size(46, 20);
+            this.helpToolStripMenuItem.Text = "Help";
             // 
             // aboutUsToolStripMenuItem
             // 
@@ -189,7 +189,7 @@ namespace LotusNotesToMbox
             this.mainToolBar.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.Menu_Home,
             this.toolStripSeparator5,
-            this.Menu_Open,
+            this.Menu_Export,
             this.toolStripSeparator2,
             this.Menu_ContactSupport,
             this.toolStripSeparator8,
@@ -225,20 +225,20 @@ namespace LotusNotesToMbox
             this.toolStripSeparator5.Name = "toolStripSeparator5";
             this.toolStripSeparator5.Size = new System.Drawing.Size(6, 75);
             // 
-            // Menu_Open
+            // Menu_Export
             // 
-            this.Menu_Open.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
-            this.Menu_Open.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.ImageAndText;
-            this.Menu_Open.Font = new System.Drawing.Font("Tahoma", 9F, ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Underline))), System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.Menu_Open.Image = ((System.Drawing.Image)(resources.GetObject("Menu_Open.Image")));
-            this.Menu_Open.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.Menu_Open.Name = "Menu_Open";
-            this.Menu_Open.Size = new System.Drawing.Size(55, 72);
-            this.Menu_Open.Text = "Export";
-            this.Menu_Open.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            this.Menu_Open.MouseLeave += new System.EventHandler(this.Menu_Open_MouseLeave);
-            this.Menu_Open.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Menu_Open_MouseMove);
-            this.Menu_Open.Click += new System.EventHandler(this.Menu_Export_Click);
+            this.Menu_Export.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
+            this.Menu_Export.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.ImageAndText;
+            this.Menu_Export.Font = new System.Drawing.Font("Tahoma", 9F, ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Underline))), System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.Menu_Export.Image = ((System.Drawing.Image)(resources.GetObject("Menu_Export.Image")));
+            this.Menu_Export.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.Menu_Export.Name = "Menu_Export";
+            this.Menu_Export.Size = new System.Drawing.Size(55, 72);
+            this.Menu_Export.Text = "Export";
+            this.Menu_Export.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.Menu_Export.MouseLeave += new System.EventHandler(this.Menu_Export_MouseLeave);
+            this.Menu_Export.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Menu_Export_MouseMove);
+            this.Menu_Export.Click += new System.EventHandler(this.Menu_Export_Click);
             // 
             // toolStripSeparator2
             // 
@@ -393,7 +393,7 @@ namespace LotusNotesToMbox
             this.Text = "Lotus Notes to MBOX Export";
             this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.FrmMain_FormClosed);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FrmMain_FormClosing);
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.FrmMain_Load);
             this.Click += new System.EventHandler(this.FrmMain_Click);
             this.menuStrip1.ResumeLayout(false);
             this.menuStrip1.PerformLayout();
@@ -407,12 +407,12 @@ namespace LotusNotesToMbox
         private System.Windows.Forms.Panel imagePanel;
         internal System.Windows.Forms.ToolStrip mainToolBar;
         /// <summary>
-        /// Menu_Home and Menu_Open are switched by FrmMain so that exactly one is enabled at a
+        /// Menu_Home and Menu_Export are switched by FrmMain so that exactly one is enabled at a
         /// time.
         /// </summary>
         internal System.Windows.Forms.ToolStripButton Menu_Home;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator5;
-        internal System.Windows.Forms.ToolStripButton Menu_Open;
+        internal System.Windows.Forms.ToolStripButton Menu_Export;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
         private System.Windows.Forms.ToolStripButton Menu_ContactSupport;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator8;
@@ -423,14 +423,11 @@ namespace LotusNotesToMbox
         private System.Windows.Forms.ToolStripButton Menu_Exit;
         private System.Windows.Forms.ImageList mainImages;
         private System.Windows.Forms.ImageList mainImages2;
-        private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem1;
-        /// <summary>
-        /// Despite its name, this item is captioned Home and returns to the welcome view.
-        /// </summary>
-        public System.Windows.Forms.ToolStripMenuItem closeToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem fileToolStripMenuItem;
+        public System.Windows.Forms.ToolStripMenuItem homeToolStripMenuItem;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
-        private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem3;
-        private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem4;
+        private System.Windows.Forms.ToolStripMenuItem closeToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem helpToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem aboutUsToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem helpContentsToolStripMenuItem;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator12;

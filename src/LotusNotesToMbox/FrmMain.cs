@@ -111,7 +111,7 @@ namespace LotusNotesToMbox
         }
         #endregion
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void FrmMain_Load(object sender, EventArgs e)
         {
             try
             {
@@ -135,7 +135,7 @@ namespace LotusNotesToMbox
                 // Welcome view shown: Home is off and Export is on; every view switch keeps this
                 // pair in step.
                 Menu_Home.Enabled = false;
-                Menu_Open.Enabled = true;
+                Menu_Export.Enabled = true;
 
                 if (Util.IsFullVersion() == true)
                 {
@@ -168,7 +168,7 @@ namespace LotusNotesToMbox
             }
             catch (Exception exp)
             {
-                ExceptionLogger.LogError("FrmMain", "Form1_Load", exp);
+                ExceptionLogger.LogError("FrmMain", "FrmMain_Load", exp);
             }
         }
 
@@ -218,7 +218,7 @@ namespace LotusNotesToMbox
             panelForUsrControl.Controls.Add(ObjWelCome);
             progressStatusLabel.Text = "";
             Menu_Home.Enabled = false;
-            Menu_Open.Enabled = true;
+            Menu_Export.Enabled = true;
         }
 
         /// <summary>
@@ -247,7 +247,7 @@ namespace LotusNotesToMbox
             {
               
                 LotusNotesToMbox.Controls.ExportControlOption objExport = new LotusNotesToMbox.Controls.ExportControlOption();
-                objExport.cancelExportEvent += new LotusNotesToMbox.Controls.ExportControlOption.cancelButtonEventhandler(toolStripMenuItem2_Click);
+                objExport.cancelExportEvent += new LotusNotesToMbox.Controls.ExportControlOption.cancelButtonEventhandler(homeToolStripMenuItem_Click);
                 
                 // The form is published before the export control is shown, so code reached from
                 // that control can reach the main form.
@@ -262,7 +262,7 @@ namespace LotusNotesToMbox
                 panelForUsrControl.Refresh();
 
                 Menu_Home.Enabled = true;
-                Menu_Open.Enabled = false;
+                Menu_Export.Enabled = false;
             }
             catch (Exception exp)
             {
@@ -345,7 +345,7 @@ namespace LotusNotesToMbox
             }
         }
 
-        private void toolStripMenuItem3_Click(object sender, EventArgs e)
+        private void closeToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (Util.ShowAlert(System.Configuration.ConfigurationSettings.AppSettings["ConfrmMsg"],
                           System.Configuration.ConfigurationSettings.AppSettings["ConfrmTitle"], Choice.YESNO) == DialogResult.No)
@@ -367,12 +367,12 @@ namespace LotusNotesToMbox
             progressStatusLabel.Text = m_strStatusBeforeMouseEnter;
         }
 
-        private void Menu_Open_MouseMove(object sender, MouseEventArgs e)
+        private void Menu_Export_MouseMove(object sender, MouseEventArgs e)
         {
             progressStatusLabel.Text = "Convert data into MBOX file";
         }
 
-        private void Menu_Open_MouseLeave(object sender, EventArgs e)
+        private void Menu_Export_MouseLeave(object sender, EventArgs e)
         {
             progressStatusLabel.Text = m_strStatusBeforeMouseEnter;
         }
@@ -457,7 +457,7 @@ namespace LotusNotesToMbox
         /// Shared by the File Home item and the export control's cancel event; it leaves the
         /// welcome view showing with Export enabled.
         /// </summary>
-        internal void toolStripMenuItem2_Click(object sender, EventArgs e)
+        internal void homeToolStripMenuItem_Click(object sender, EventArgs e)
         {
             try
             {
@@ -469,14 +469,14 @@ namespace LotusNotesToMbox
                 panelForUsrControl.Controls.Clear();
                 panelForUsrControl.Controls.Add(ObjWelCome);
 
-                Menu_Open.Enabled = true;
+                Menu_Export.Enabled = true;
                 Menu_Home.Enabled = false;
 
                 progressStatusLabel.Text = "";
             }
             catch (Exception exp)
             {
-                ExceptionLogger.LogError("FrmMain", "toolStripMenuItem2_Click", exp);
+                ExceptionLogger.LogError("FrmMain", "homeToolStripMenuItem_Click", exp);
             }
         }
 

@@ -889,7 +889,7 @@ namespace LotusNotesToMbox.Controls
             ObjectHolder.obj_MainForm.panelForUsrControl.Controls.Add(ObjectHolder.obj_MainForm.ObjWelCome);
             ObjectHolder.obj_MainForm.mainToolBar.Enabled = true;
             ObjectHolder.obj_MainForm.menuStrip1.Enabled = true;
-            ObjectHolder.obj_MainForm.Menu_Open.Enabled = true;
+            ObjectHolder.obj_MainForm.Menu_Export.Enabled = true;
             ObjectHolder.obj_MainForm.Menu_Home.Enabled = false;
             // This screen is disposed once its click is done, not only detached.
             ObjectHolder.obj_MainForm.BeginInvoke(new MethodInvoker(Dispose));
