@@ -67,7 +67,7 @@ namespace MBoxLibrary
                     
                     // Append opens an existing archive (OpenAlways) and writes after its end; Create
                     // replaces it (CreateAlways).
-                    Microsoft.Win32.SafeHandles.SafeFileHandle sfh = FilePathCreation.CreateFile((string)sPath, FilePathCreation.EFileAccess.GenericWrite, FilePathCreation.EFileShare.None, IntPtr.Zero, oMode == MBoxMode.Append ? FilePathCreation.ECreationDisposition.OpenAlways : FilePathCreation.ECreationDisposition.CreateAlways, 0, IntPtr.Zero);
+                    Microsoft.Win32.SafeHandles.SafeFileHandle sfh = FilePathCreation.CreateFile(sPath, FilePathCreation.EFileAccess.GenericWrite, FilePathCreation.EFileShare.None, IntPtr.Zero, oMode == MBoxMode.Append ? FilePathCreation.ECreationDisposition.OpenAlways : FilePathCreation.ECreationDisposition.CreateAlways, 0, IntPtr.Zero);
                     // Read straight after the native call so no other call can overwrite the last
                     // error value.
                     int iErrorCode = System.Runtime.InteropServices.Marshal.GetLastWin32Error();
@@ -77,8 +77,8 @@ namespace MBoxLibrary
                     if (sfh.IsInvalid) { m_objLogFile.Error("Path too long error. Exceptions handled programatically also."); }
                     else
                     {
-                        if (oMode == MBoxMode.Create) { oMBoxFile = new FileStream(sfh, (FileAccess)System.IO.FileAccess.Write); }
-                        if (oMode == MBoxMode.Append) { oMBoxFile = new FileStream(sfh, (FileAccess)System.IO.FileAccess.Write); oMBoxFile.Seek(0, SeekOrigin.End); }
+                        if (oMode == MBoxMode.Create) { oMBoxFile = new FileStream(sfh, FileAccess.Write); }
+                        if (oMode == MBoxMode.Append) { oMBoxFile = new FileStream(sfh, FileAccess.Write); oMBoxFile.Seek(0, SeekOrigin.End); }
 
                         oSW = new BinaryWriter(oMBoxFile);
                     }
@@ -238,12 +238,11 @@ namespace MBoxLibrary
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void WriteBinary(string sEMLPath, StringBuilder sEML)
+        private void WriteBinary(string sEMLPath, StringBuilder sFromLine)
         {
             try
             {
-                StringBuilder str = new StringBuilder();
-                this.oSW.Write(System.Text.Encoding.UTF8.GetBytes(sEML.ToString()));
+                this.oSW.Write(System.Text.Encoding.UTF8.GetBytes(sFromLine.ToString()));
                 this.oSW.Write(System.Text.Encoding.UTF8.GetBytes(Environment.NewLine));
 
                 string line;

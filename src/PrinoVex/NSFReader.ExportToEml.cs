@@ -211,13 +211,13 @@ namespace PrinoVex
                 // set folder path
                 if (MessageClassNSF.maintainFolderHierchies)
                 {
-                    // LM1 is local and starts at zero on every call, so its increment in Draft
-                    // does not carry over between messages.
-                    int LM1 = 0;
+                    // draftCount is local and starts at zero on every call, so its increment in
+                    // Draft does not carry over between messages.
+                    int draftCount = 0;
                     string strFolder = P_strDestPath + "\\" + p_FolderName;
                     string eachEMLPath = Path.Combine(p_DestFoldPath, m_notesID + "_" + DocumentID + ".eml");
                     string mboxFilePath = P_strDestPath + "\\MBoxFiles";
-                    string mbotfilepath1 = P_strDestPath + "\\MBoxFiles\\MailBox";
+                    string mailBoxFilePath = P_strDestPath + "\\MBoxFiles\\MailBox";
                     switch (p_FolderName)
                     {
                         case "Inbox":
@@ -307,7 +307,7 @@ namespace PrinoVex
                                 if (f_strCheckStatus == "")
                                 {
                                     m_emlCount++;
-                                    LM1++;
+                                    draftCount++;
                                     if (onEmlCountChange != null)
                                     {
                                         onEmlCountChange(m_emlCount);
@@ -537,9 +537,9 @@ namespace PrinoVex
                                 Directory.CreateDirectory(mboxFilePath);
 
                             }
-                            if (!File.Exists(mbotfilepath1))
+                            if (!File.Exists(mailBoxFilePath))
                             {
-                                File.Create(mbotfilepath1).Close();
+                                File.Create(mailBoxFilePath).Close();
 
                             }
 
@@ -562,36 +562,36 @@ namespace PrinoVex
                                 // file is made for each level that lacks one.
                                 if (OtherFolderName.Contains("\\"))
                                 {
-                                    char[] CControl = { '\\' };
-                                    string[] arr = OtherFolderName.Split(CControl);
-                                    string fullPath2 = mboxFilePath;
-                                    string MboxPath2 = null;
-                                    for (int i = 0; i < arr.Length; i++)
+                                    char[] separators = { '\\' };
+                                    string[] levels = OtherFolderName.Split(separators);
+                                    string levelPath = mboxFilePath;
+                                    string levelMailBoxPath = null;
+                                    for (int i = 0; i < levels.Length; i++)
                                     {
                                         if (i == 0)
                                         {
-                                            fullPath2 = mboxFilePath + @"\" + arr[i] + ".sbd";
+                                            levelPath = mboxFilePath + @"\" + levels[i] + ".sbd";
                                         }
                                         else
                                         {
-                                            fullPath2 = fullPath2 + @"\" + arr[i] + ".sbd";
+                                            levelPath = levelPath + @"\" + levels[i] + ".sbd";
                                         }
-                                        MboxPath2 = fullPath2.Substring(0, fullPath2.Length - 4);
-                                        if (!Directory.Exists(fullPath2))
+                                        levelMailBoxPath = levelPath.Substring(0, levelPath.Length - 4);
+                                        if (!Directory.Exists(levelPath))
                                         {
-                                            Directory.CreateDirectory(fullPath2);
+                                            Directory.CreateDirectory(levelPath);
                                         }
-                                        if (!File.Exists(MboxPath2))
+                                        if (!File.Exists(levelMailBoxPath))
                                         {
                                             // Create mode writes a new, empty mailbox, which
                                             // SaveMBox stores right away. The open writer is kept.
-                                            new MBoxLibrary.MBoxWriter(MboxPath2, MBoxLibrary.MBoxMode.Create).SaveMBox();
+                                            new MBoxLibrary.MBoxWriter(levelMailBoxPath, MBoxLibrary.MBoxMode.Create).SaveMBox();
 
                                         }
                                     }
                                     // From here on OtherFolderName holds the built full path,
                                     // ending in the last level's ".sbd", not the relative name.
-                                    OtherFolderName = fullPath2;
+                                    OtherFolderName = levelPath;
                                 }
                                 else
                                 {
