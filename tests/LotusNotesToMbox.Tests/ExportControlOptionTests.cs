@@ -36,12 +36,12 @@ namespace LotusNotesToMbox.Tests
 
                 screen.addValueDataGrid(new[] { "/data/Mail.nsf", "/data/Archive.nsf" });
                 Assert.Equal(2, grid.RowCount);
-                Assert.Equal("2", Text(screen, "lblcnt"));
+                Assert.Equal("2", Text(screen, "lblFileCount"));
 
                 grid.Rows[0].Selected = true;
                 screen.delValueDgview();
                 Assert.Equal("/data/Archive.nsf", grid.Rows.Cast<DataGridViewRow>().Single().Cells[0].Value);
-                Assert.Equal("1", Text(screen, "lblcnt"));
+                Assert.Equal("1", Text(screen, "lblFileCount"));
             }
         }
 
@@ -97,10 +97,10 @@ namespace LotusNotesToMbox.Tests
                     mboxes.Select(m => m[0]));
                 Assert.Equal(new[] { 1, 15, 1, 3, 1, 1, 1, 2 }, mboxes.Select(m => Messages(m[1])));
                 Assert.Equal(new[] { "Clients.mbox", "FolderInbox.mbox" }, MBoxes(Path.Combine(destination, "Mail")).Select(m => m[0]));
-                Assert.Equal(first, Text(screen, "lble_migrtedFileName"));
-                Assert.Equal("25", Text(screen, "lbleEMlCount"));
+                Assert.Equal(first, Text(screen, "lblMigratedFileName"));
+                Assert.Equal("25", Text(screen, "lblEmailCount"));
                 Assert.Equal("8", Text(screen, "lblFolderCount"));
-                Assert.NotEqual("", Text(screen, "lablePath"));
+                Assert.NotEqual("", Text(screen, "lblCurrentFolderPath"));
             }
         }
     }

@@ -19,8 +19,8 @@ namespace LotusNotesToMbox.Controls
             this.btnRemove = new System.Windows.Forms.Button();
             this.dgvNsfFile = new System.Windows.Forms.DataGridView();
             this.FileName = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.lblNSFCnt = new System.Windows.Forms.Label();
-            this.lblcnt = new System.Windows.Forms.Label();
+            this.lblFiles = new System.Windows.Forms.Label();
+            this.lblFileCount = new System.Windows.Forms.Label();
             this.lblSelectDestPath = new System.Windows.Forms.Label();
             this.txDestinationPath = new System.Windows.Forms.TextBox();
             this.btnBrowseDetn = new System.Windows.Forms.Button();
@@ -30,14 +30,14 @@ namespace LotusNotesToMbox.Controls
             this.rdbFolderNo = new System.Windows.Forms.RadioButton();
             this.grpBxCountDetails = new System.Windows.Forms.GroupBox();
             this.tableLayoutPanel = new System.Windows.Forms.TableLayoutPanel();
-            this.CurrentPath = new System.Windows.Forms.Label();
-            this.lablePath = new System.Windows.Forms.Label();
-            this.label5 = new System.Windows.Forms.Label();
+            this.lblCurrentFolder = new System.Windows.Forms.Label();
+            this.lblCurrentFolderPath = new System.Windows.Forms.Label();
+            this.lblFolders = new System.Windows.Forms.Label();
             this.lblFolderCount = new System.Windows.Forms.Label();
+            this.lblMails = new System.Windows.Forms.Label();
             this.lblEmailCount = new System.Windows.Forms.Label();
-            this.lbleEMlCount = new System.Windows.Forms.Label();
-            this.lbl_MigretedFileName = new System.Windows.Forms.Label();
-            this.lble_migrtedFileName = new System.Windows.Forms.Label();
+            this.lblMigratedFile = new System.Windows.Forms.Label();
+            this.lblMigratedFileName = new System.Windows.Forms.Label();
             this.pnlBottom = new System.Windows.Forms.Panel();
             this.btnExport = new System.Windows.Forms.Button();
             this.btnCancel = new System.Windows.Forms.Button();
@@ -116,19 +116,19 @@ namespace LotusNotesToMbox.Controls
             this.FileName.Name = "FileName";
             this.FileName.ReadOnly = true;
             // 
-            // lblNSFCnt
+            // lblFiles
             // 
-            this.lblNSFCnt.Location = new System.Drawing.Point(570, 34);
-            this.lblNSFCnt.Name = "lblNSFCnt";
-            this.lblNSFCnt.Size = new System.Drawing.Size(60, 18);
-            this.lblNSFCnt.Text = "Files:";
+            this.lblFiles.Location = new System.Drawing.Point(570, 34);
+            this.lblFiles.Name = "lblFiles";
+            this.lblFiles.Size = new System.Drawing.Size(60, 18);
+            this.lblFiles.Text = "Files:";
             // 
-            // lblcnt
+            // lblFileCount
             // 
-            this.lblcnt.Location = new System.Drawing.Point(630, 34);
-            this.lblcnt.Name = "lblcnt";
-            this.lblcnt.Size = new System.Drawing.Size(40, 18);
-            this.lblcnt.Text = "0";
+            this.lblFileCount.Location = new System.Drawing.Point(630, 34);
+            this.lblFileCount.Name = "lblFileCount";
+            this.lblFileCount.Size = new System.Drawing.Size(40, 18);
+            this.lblFileCount.Text = "0";
             // 
             // lblSelectDestPath
             // 
@@ -199,45 +199,45 @@ namespace LotusNotesToMbox.Controls
             this.tableLayoutPanel.ColumnCount = 2;
             this.tableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 120F));
             this.tableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
-            this.tableLayoutPanel.Controls.Add(this.lbl_MigretedFileName, 0, 0);
-            this.tableLayoutPanel.Controls.Add(this.lble_migrtedFileName, 1, 0);
-            this.tableLayoutPanel.Controls.Add(this.CurrentPath, 0, 1);
-            this.tableLayoutPanel.Controls.Add(this.lablePath, 1, 1);
-            this.tableLayoutPanel.Controls.Add(this.label5, 0, 2);
+            this.tableLayoutPanel.Controls.Add(this.lblMigratedFile, 0, 0);
+            this.tableLayoutPanel.Controls.Add(this.lblMigratedFileName, 1, 0);
+            this.tableLayoutPanel.Controls.Add(this.lblCurrentFolder, 0, 1);
+            this.tableLayoutPanel.Controls.Add(this.lblCurrentFolderPath, 1, 1);
+            this.tableLayoutPanel.Controls.Add(this.lblFolders, 0, 2);
             this.tableLayoutPanel.Controls.Add(this.lblFolderCount, 1, 2);
-            this.tableLayoutPanel.Controls.Add(this.lblEmailCount, 0, 3);
-            this.tableLayoutPanel.Controls.Add(this.lbleEMlCount, 1, 3);
+            this.tableLayoutPanel.Controls.Add(this.lblMails, 0, 3);
+            this.tableLayoutPanel.Controls.Add(this.lblEmailCount, 1, 3);
             this.tableLayoutPanel.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tableLayoutPanel.Name = "tableLayoutPanel";
             this.tableLayoutPanel.RowCount = 4;
             // 
-            // lbl_MigretedFileName
+            // lblMigratedFile
             // 
-            this.lbl_MigretedFileName.AutoSize = true;
-            this.lbl_MigretedFileName.Name = "lbl_MigretedFileName";
-            this.lbl_MigretedFileName.Text = "File:";
+            this.lblMigratedFile.AutoSize = true;
+            this.lblMigratedFile.Name = "lblMigratedFile";
+            this.lblMigratedFile.Text = "File:";
             // 
-            // lble_migrtedFileName
+            // lblMigratedFileName
             // 
-            this.lble_migrtedFileName.AutoSize = true;
-            this.lble_migrtedFileName.Name = "lble_migrtedFileName";
+            this.lblMigratedFileName.AutoSize = true;
+            this.lblMigratedFileName.Name = "lblMigratedFileName";
             // 
-            // CurrentPath
+            // lblCurrentFolder
             // 
-            this.CurrentPath.AutoSize = true;
-            this.CurrentPath.Name = "CurrentPath";
-            this.CurrentPath.Text = "Current folder:";
+            this.lblCurrentFolder.AutoSize = true;
+            this.lblCurrentFolder.Name = "lblCurrentFolder";
+            this.lblCurrentFolder.Text = "Current folder:";
             // 
-            // lablePath
+            // lblCurrentFolderPath
             // 
-            this.lablePath.AutoSize = true;
-            this.lablePath.Name = "lablePath";
+            this.lblCurrentFolderPath.AutoSize = true;
+            this.lblCurrentFolderPath.Name = "lblCurrentFolderPath";
             // 
-            // label5
+            // lblFolders
             // 
-            this.label5.AutoSize = true;
-            this.label5.Name = "label5";
-            this.label5.Text = "Folders:";
+            this.lblFolders.AutoSize = true;
+            this.lblFolders.Name = "lblFolders";
+            this.lblFolders.Text = "Folders:";
             // 
             // lblFolderCount
             // 
@@ -245,17 +245,17 @@ namespace LotusNotesToMbox.Controls
             this.lblFolderCount.Name = "lblFolderCount";
             this.lblFolderCount.Text = "0";
             // 
+            // lblMails
+            // 
+            this.lblMails.AutoSize = true;
+            this.lblMails.Name = "lblMails";
+            this.lblMails.Text = "Mails:";
+            // 
             // lblEmailCount
             // 
             this.lblEmailCount.AutoSize = true;
             this.lblEmailCount.Name = "lblEmailCount";
-            this.lblEmailCount.Text = "Mails:";
-            // 
-            // lbleEMlCount
-            // 
-            this.lbleEMlCount.AutoSize = true;
-            this.lbleEMlCount.Name = "lbleEMlCount";
-            this.lbleEMlCount.Text = "0";
+            this.lblEmailCount.Text = "0";
             // 
             // pnlBottom
             // 
@@ -289,8 +289,8 @@ namespace LotusNotesToMbox.Controls
             this.mainPanel.Controls.Add(this.btnBrowseSrs);
             this.mainPanel.Controls.Add(this.btnBrowseFolder);
             this.mainPanel.Controls.Add(this.btnRemove);
-            this.mainPanel.Controls.Add(this.lblNSFCnt);
-            this.mainPanel.Controls.Add(this.lblcnt);
+            this.mainPanel.Controls.Add(this.lblFiles);
+            this.mainPanel.Controls.Add(this.lblFileCount);
             this.mainPanel.Controls.Add(this.lblSelectDestPath);
             this.mainPanel.Controls.Add(this.txDestinationPath);
             this.mainPanel.Controls.Add(this.btnBrowseDetn);

@@ -44,8 +44,8 @@ namespace LotusNotesToMbox.Controls
 
         private ManualResetEvent SingleEvent;
 
-        FolderBrowserDialog f_openOlmFolderDialog = new FolderBrowserDialog();
-        OpenFileDialog openOlmFileDialog = new OpenFileDialog();
+        FolderBrowserDialog f_openNsfFolderDialog = new FolderBrowserDialog();
+        OpenFileDialog openNsfFileDialog = new OpenFileDialog();
         string[] strFileArrPath;
         public static int intFlag = 0;
         DirectoryInfo f_dirInfo;
@@ -53,7 +53,7 @@ namespace LotusNotesToMbox.Controls
         string[] strFile;
         FolderBrowserDialog f_folderBrowseDialog = new FolderBrowserDialog();
         static int f_rowNumber;
-        int g_intCnt = 0;
+        int g_intFileCount = 0;
         string strCount = null;
 
         private System.ComponentModel.IContainer components = null;
@@ -76,21 +76,21 @@ namespace LotusNotesToMbox.Controls
         private System.Windows.Forms.GroupBox grpBxOption;
         private System.Windows.Forms.Label lblMainTainFolderHierchy;
         private System.Windows.Forms.GroupBox grpBxCountDetails;
+        private System.Windows.Forms.Label lblMails;
+        private System.Windows.Forms.Label lblFolders;
         private System.Windows.Forms.Label lblEmailCount;
-        private System.Windows.Forms.Label label5;
-        private System.Windows.Forms.Label lbleEMlCount;
         private System.Windows.Forms.Label lblFolderCount;
         public System.ComponentModel.BackgroundWorker backgroundWorker;
-        private System.Windows.Forms.Label lablePath;
-        private System.Windows.Forms.Label CurrentPath;
+        private System.Windows.Forms.Label lblCurrentFolderPath;
+        private System.Windows.Forms.Label lblCurrentFolder;
         private System.Windows.Forms.Button btnBrowseFolder;
         private System.Windows.Forms.Button btnRemove;
         private System.Windows.Forms.DataGridView dgvNsfFile;
         private System.Windows.Forms.DataGridViewTextBoxColumn FileName;
-        private System.Windows.Forms.Label lblNSFCnt;
-        private System.Windows.Forms.Label lblcnt;
-        private System.Windows.Forms.Label lbl_MigretedFileName;
-        private System.Windows.Forms.Label lble_migrtedFileName;
+        private System.Windows.Forms.Label lblFiles;
+        private System.Windows.Forms.Label lblFileCount;
+        private System.Windows.Forms.Label lblMigratedFile;
+        private System.Windows.Forms.Label lblMigratedFileName;
 
 
         public ExportControlOption()
@@ -150,15 +150,15 @@ namespace LotusNotesToMbox.Controls
         {
             try
             {
-                openOlmFileDialog.Multiselect = true;
+                openNsfFileDialog.Multiselect = true;
                 // Clears the previous selection so the dialog opens without a preselected name.
-                openOlmFileDialog.FileName = "";
+                openNsfFileDialog.FileName = "";
 
-                openOlmFileDialog.DefaultExt = ".nsf";
-                openOlmFileDialog.Filter = "NSF files (*.nsf)|*.nsf";
-                if (openOlmFileDialog.ShowDialog(this) == DialogResult.Cancel)
+                openNsfFileDialog.DefaultExt = ".nsf";
+                openNsfFileDialog.Filter = "NSF files (*.nsf)|*.nsf";
+                if (openNsfFileDialog.ShowDialog(this) == DialogResult.Cancel)
                     return;
-                strFileArrPath = openOlmFileDialog.FileNames;
+                strFileArrPath = openNsfFileDialog.FileNames;
 
                 btnExport.Enabled = true;
                 btnCancel.Enabled = false;
@@ -182,10 +182,10 @@ namespace LotusNotesToMbox.Controls
             try
             {
 
-                if (f_openOlmFolderDialog.ShowDialog(this) == DialogResult.Cancel)
+                if (f_openNsfFolderDialog.ShowDialog(this) == DialogResult.Cancel)
                     return;
 
-                f_dirInfo = new DirectoryInfo(f_openOlmFolderDialog.SelectedPath);
+                f_dirInfo = new DirectoryInfo(f_openNsfFolderDialog.SelectedPath);
                 // Takes the NSF files directly in the chosen folder, as the file dialog's filter
                 // does, without subfolders.
                 f_fileInfoArr = f_dirInfo.GetFiles("*.nsf"); strFile = new string[f_fileInfoArr.Length];
@@ -307,7 +307,7 @@ namespace LotusNotesToMbox.Controls
         {
             // Duplicates are matched by exact full path. Each duplicate raises one alert and is
             // skipped, and the other files in the same call are still added.
-            strCount = lblNSFCnt.Text;
+            strCount = lblFiles.Text;
             intFlag = 0;
             foreach (string strFlNm in strPath)
             {
@@ -335,7 +335,7 @@ namespace LotusNotesToMbox.Controls
 
                     dgvNsfFile.Rows[f_rowNumber].Cells[0].Value = f_fileInfo.FullName;
                     // The counter belongs to this screen, so "Files:" counts its own rows.
-                    lblcnt.Text = (++g_intCnt).ToString();
+                    lblFileCount.Text = (++g_intFileCount).ToString();
                     intFlag = 0;
                 }
 
@@ -353,7 +353,7 @@ namespace LotusNotesToMbox.Controls
                     // Removes only the first selected row. If nothing is selected, indexing
                     // SelectedRows throws, and the catch logs the error.
                     dgvNsfFile.Rows.RemoveAt(dgvNsfFile.SelectedRows[0].Index);
-                    lblcnt.Text = (--g_intCnt).ToString();
+                    lblFileCount.Text = (--g_intFileCount).ToString();
                     if (dgvNsfFile.RowCount == 0)
                     {
                         // An empty grid re-enables Cancel, matching the state before any file was
@@ -462,7 +462,7 @@ namespace LotusNotesToMbox.Controls
             try
             {
 
-                lble_migrtedFileName.Text = m_strNsfName;
+                lblMigratedFileName.Text = m_strNsfName;
             }
             catch (Exception ex)
             {
@@ -479,7 +479,7 @@ namespace LotusNotesToMbox.Controls
             UpdateFolderPath ud = new UpdateFolderPath(CurrentFolderPath);
             // Reader events arrive on pool threads. Invoke blocks the converting thread until the
             // UI thread has updated the label.
-            this.Invoke(ud, lablePath, path);
+            this.Invoke(ud, lblCurrentFolderPath, path);
            
 
         }
@@ -503,12 +503,12 @@ namespace LotusNotesToMbox.Controls
         {
             UpdateLableDel ud = new UpdateLableDel(UpdateLable);
             // Email count updates follow the same blocking Invoke pattern.
-            this.Invoke(ud, lbleEMlCount, Count.ToString());
+            this.Invoke(ud, lblEmailCount, Count.ToString());
 
 
         }
 
-        private void objNSFReader_GetCountEvent(string lbleEMlCount, int count)
+        private void objNSFReader_GetCountEvent(string filePath, int count)
         {
             UpdateLableDel ud = new UpdateLableDel(UpdateLable);
             this.Invoke(ud, lblTextForDisplay, count.ToString());
@@ -773,7 +773,7 @@ namespace LotusNotesToMbox.Controls
                     convertNSF(p_strNsfFilePath, p_strDestPathToSave, objNSFReader, pathstring);
 
                     // This runs on a pool thread, so the label update has to go through Invoke.
-                    if (lble_migrtedFileName.InvokeRequired)
+                    if (lblMigratedFileName.InvokeRequired)
                     {
                         fileNameUpdate ud = new fileNameUpdate(updateName);
                         this.Invoke(ud, p_strNsfFilePath);
@@ -810,14 +810,14 @@ namespace LotusNotesToMbox.Controls
             {
                 // Calls itself through Invoke when on a worker thread, so the text is always set
                 // on the UI thread.
-                if (lble_migrtedFileName.InvokeRequired)
+                if (lblMigratedFileName.InvokeRequired)
                 {
                     fileNameUpdate ud = new fileNameUpdate(updateName);
                     this.Invoke(ud, p_strNsfFilePath);
                 }
                 else
                 {
-                    lble_migrtedFileName.Text = p_strNsfFilePath;
+                    lblMigratedFileName.Text = p_strNsfFilePath;
 
 
                 }
@@ -900,7 +900,7 @@ namespace LotusNotesToMbox.Controls
 
         }
 
-        private void CurrentPath_Click(object sender, EventArgs e)
+        private void lblCurrentFolder_Click(object sender, EventArgs e)
         {
 
         }
@@ -910,17 +910,17 @@ namespace LotusNotesToMbox.Controls
 
         }
 
-        private void lbl_MigretedFileName_Click(object sender, EventArgs e)
+        private void lblMigratedFile_Click(object sender, EventArgs e)
         {
 
         }
 
-        private void lblEmailCount_Click(object sender, EventArgs e)
+        private void lblMails_Click(object sender, EventArgs e)
         {
 
         }
 
-        private void label5_Click(object sender, EventArgs e)
+        private void lblFolders_Click(object sender, EventArgs e)
         {
 
         }
