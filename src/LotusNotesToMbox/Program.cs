@@ -14,10 +14,9 @@ namespace LotusNotesToMbox
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);  
-            bool val = Util.checkPrevInstance();
             // checkPrevInstance returning true means another copy is running, so this one only
             // shows the alert and exits without creating a window.
-            if (val)
+            if (Util.checkPrevInstance())
             {
                 Util.ShowAlert("Application", "Error");
             }

@@ -91,15 +91,15 @@ namespace PrinoVex
         [MethodImpl(MethodImplOptions.NoInlining)]
         private ArrayList getMailAttachments(NotesDocument docAttachment, string FolderName, string p_strAttachmentPath,string p_strSubject)
         {
-            ArrayList objArrayList = null;
+            ArrayList attachments = null;
             string strFilePath = null;
 
             try
             {
-                objArrayList = new ArrayList();
+                attachments = new ArrayList();
 
                 var arrItems = docAttachment.Items as System.Array;
-                string[] arrFileArry=null;
+                string[] nameParts=null;
                 if (arrItems.Length > 0)
                 {
 
@@ -115,8 +115,8 @@ namespace PrinoVex
                                 // read.
                                 if (att == null)
                                     break;
-                                NotesEmbeddedObject noteEbedObj1 = docAttachment.GetAttachment(att.ToString());
-                                if (noteEbedObj1 != null)
+                                NotesEmbeddedObject embeddedObject = docAttachment.GetAttachment(att.ToString());
+                                if (embeddedObject != null)
                                 {
                                     string strAttachementName = att.ToString();
                                     
@@ -124,8 +124,8 @@ namespace PrinoVex
                                     {
                                         if (strAttachementName.Contains(","))
                                         {
-                                            arrFileArry = strAttachementName.Split(',');
-                                            strAttachementName = arrFileArry[arrFileArry.Length-1];
+                                            nameParts = strAttachementName.Split(',');
+                                            strAttachementName = nameParts[nameParts.Length-1];
                                         }
                                         // Characters Windows forbids in file names become
                                         // underscores, so "a:b.txt" is saved as "a_b.txt".
@@ -149,8 +149,8 @@ namespace PrinoVex
                                             strFilePath = Path.Combine(tempNewDestFolderPath, strAttachementName);
                                             try
                                             {
-                                                noteEbedObj1.ExtractFile(strFilePath);
-                                                objArrayList.Add(strFilePath);
+                                                embeddedObject.ExtractFile(strFilePath);
+                                                attachments.Add(strFilePath);
                                                 
 
                                             }
@@ -158,7 +158,7 @@ namespace PrinoVex
                                             {
                                                 // A failed extraction is logged and skipped, so the
                                                 // returned list holds only files that were written.
-                                                ExceptionLogger.LogError(m_ClassName, "noteEbedObj1.ExtractFile()", e);
+                                                ExceptionLogger.LogError(m_ClassName, "embeddedObject.ExtractFile()", e);
                                                 ExceptionLogger.LogInformation("FolderName : " + FolderName);
                                                 ExceptionLogger.LogInformation("Filename : " + strAttachementName);
 
@@ -170,13 +170,13 @@ namespace PrinoVex
                                             strFilePath = Path.Combine(p_strAttachmentPath, strAttachementName);
                                             try
                                             {
-                                                noteEbedObj1.ExtractFile(strFilePath);
-                                                objArrayList.Add(strFilePath);
+                                                embeddedObject.ExtractFile(strFilePath);
+                                                attachments.Add(strFilePath);
 
                                             }
                                             catch (Exception e)
                                             {
-                                                ExceptionLogger.LogError(m_ClassName, "noteEbedObj1.ExtractFile()", e);
+                                                ExceptionLogger.LogError(m_ClassName, "embeddedObject.ExtractFile()", e);
                                                 ExceptionLogger.LogInformation("FolderName : " + FolderName);
                                                 ExceptionLogger.LogInformation("Filename : " + strAttachementName);
 
@@ -187,9 +187,9 @@ namespace PrinoVex
                                 }
                                 // cleanup
 
-                                if (noteEbedObj1 != null)
-                                    Marshal.ReleaseComObject(noteEbedObj1);
-                                noteEbedObj1 = null;
+                                if (embeddedObject != null)
+                                    Marshal.ReleaseComObject(embeddedObject);
+                                embeddedObject = null;
                             }
                         }
                     }
@@ -203,7 +203,7 @@ namespace PrinoVex
             }
             
             // Never null; an empty list means nothing was extracted.
-            return objArrayList;
+            return attachments;
         }
 
         /// <summary>
@@ -274,18 +274,18 @@ namespace PrinoVex
                     if (nd != null)
                     {
                         int TotalViewDocument = 0, processedDocuments = 0, emptyDocCount = 0;
-                        bool fold = false;
+                        bool hasEntries = false;
                         ArrayList arrlistNoteID = null;
                         // AllEntries.Count only bounds the ID collection; the loop also stops
                         // early once the view has no next document.
                         if (nv1.AllEntries.Count > 0)
                         {
                             TotalViewDocument = nv1.AllEntries.Count;
-                            fold = true;
+                            hasEntries = true;
                         }
                         try
                         {
-                            if (fold)
+                            if (hasEntries)
                             {
 
                                 // Note IDs are gathered first and documents fetched again by ID
@@ -323,7 +323,7 @@ namespace PrinoVex
                             Marshal.ReleaseComObject(nd);
                         nd = null;
 
-                        if (fold)
+                        if (hasEntries)
                         {
 
                             try
@@ -415,16 +415,16 @@ namespace PrinoVex
                     if (nd != null)
                     {
                         int TotalViewDocument = 0, processedDocuments = 0, emptyDocCount = 0;
-                        bool fold = false;
+                        bool hasEntries = false;
                         ArrayList arrlistNoteID = null;
                         if (nv1.AllEntries.Count > 0)
                         {
                             TotalViewDocument = nv1.AllEntries.Count;
-                            fold = true;
+                            hasEntries = true;
                         }
                         try
                         {
-                            if (fold)
+                            if (hasEntries)
                             {
 
                                 arrlistNoteID = new ArrayList();
@@ -452,7 +452,7 @@ namespace PrinoVex
                             Marshal.ReleaseComObject(nd);
                         nd = null;
 
-                        if (fold)
+                        if (hasEntries)
                         {
 
                             try
@@ -549,16 +549,16 @@ namespace PrinoVex
                     if (nd != null)
                     {
                         int TotalViewDocument = 0, processedDocuments = 0, emptyDocCount = 0;
-                        bool fold = false;
+                        bool hasEntries = false;
                         ArrayList arrlistNoteID = null;
                         if (nv1.AllEntries.Count > 0)
                         {
                             TotalViewDocument = nv1.AllEntries.Count;
-                            fold = true;
+                            hasEntries = true;
                         }
                         try
                         {
-                            if (fold)
+                            if (hasEntries)
                             {
 
                                 arrlistNoteID = new ArrayList();
@@ -586,7 +586,7 @@ namespace PrinoVex
                             Marshal.ReleaseComObject(nd);
                         nd = null;
 
-                        if (fold)
+                        if (hasEntries)
                         {
 
                             try

@@ -118,9 +118,9 @@ namespace PrinoVex
                     }
                     else if (!ReadFirstItem(contactsDoc, 22030).Equals(DBNull.Value))
                     {
-                        if (!string.IsNullOrEmpty(((object)contactsDoc.Created).ToString()))
+                        if (!string.IsNullOrEmpty(contactsDoc.Created.ToString()))
                         {
-                            dateTime = (DateTime)(object)contactsDoc.Created;
+                            dateTime = (DateTime)contactsDoc.Created;
                         }
                         else
                         {

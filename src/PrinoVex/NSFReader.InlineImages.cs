@@ -102,7 +102,7 @@ namespace PrinoVex
         private void iterateForInlineImg(XmlNode objNode, string str_dxlContent,string p_AttachmentPath,ref ArrayList objListOfInlineImgs)
         {
             string str_ImageData = null;
-            bool flag = true;
+            bool saved = true;
             try
             {
                 foreach (XmlNode childNode in objNode.ChildNodes)//iterate every child
@@ -124,7 +124,7 @@ namespace PrinoVex
                                 str_ImageData = childNode.InnerText;
                                 Image img = Base64ToImage(str_ImageData);
                                 // Only an image that was decoded and saved is listed.
-                                flag = img != null;
+                                saved = img != null;
                                 try
                                 {
                                     if (img != null)
@@ -138,7 +138,7 @@ namespace PrinoVex
                                 }
                                 catch (Exception ex)
                                 {
-                                    flag = false;
+                                    saved = false;
                                     ExceptionLogger.LogError(m_ClassName, "EML:: Exception saving image from given string to image object..", ex);
                                     ExceptionLogger.LogError("EML:: Error Message::", ex.Message);
                                     ExceptionLogger.LogError("EML:: Error Stack::", ex.StackTrace);
@@ -149,7 +149,7 @@ namespace PrinoVex
                                     if (img != null) { img.Dispose(); }
                                 }
 
-                                if (flag)
+                                if (saved)
                                 {
                                     objListOfInlineImgs.Add(Path.Combine(p_AttachmentPath, strFile));
                                     //add in inline img list                                        
@@ -183,7 +183,7 @@ namespace PrinoVex
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Image Base64ToImage(string base64String)
         {
-            Image BackgroundImage = null;
+            Image image = null;
             try
             {
                 // Convert Base64 String to byte[]
@@ -194,7 +194,7 @@ namespace PrinoVex
                 // The image is read from ms, and ms is left open on purpose. An Image made by
                 // FromStream needs its stream for as long as the image lives. Passing true checks
                 // the image data while loading.
-                BackgroundImage = Image.FromStream(ms, true);
+                image = Image.FromStream(ms, true);
             }
             catch (Exception ex)
             {
@@ -202,7 +202,7 @@ namespace PrinoVex
                 // caller then saves nothing for that element.
                 ExceptionLogger.LogError(m_ClassName, "EML:: Exception in method Base64ToImage for Image Conversion for inline image.", ex);
             }
-            return BackgroundImage;
+            return image;
         }
 
         /// <summary>

@@ -47,14 +47,13 @@ namespace LotusNotesToMbox.Controls
         FolderBrowserDialog f_openNsfFolderDialog = new FolderBrowserDialog();
         OpenFileDialog openNsfFileDialog = new OpenFileDialog();
         string[] strFileArrPath;
-        public static int intFlag = 0;
+        public static int intAlreadyListed = 0;
         DirectoryInfo f_dirInfo;
         FileInfo[] f_fileInfoArr; FileInfo f_fileInfo;
         string[] strFile;
         FolderBrowserDialog f_folderBrowseDialog = new FolderBrowserDialog();
         static int f_rowNumber;
         int g_intFileCount = 0;
-        string strCount = null;
 
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.TextBox txDestinationPath;
@@ -307,11 +306,10 @@ namespace LotusNotesToMbox.Controls
         {
             // Duplicates are matched by exact full path. Each duplicate raises one alert and is
             // skipped, and the other files in the same call are still added.
-            strCount = lblFiles.Text;
-            intFlag = 0;
+            intAlreadyListed = 0;
             foreach (string strFlNm in strPath)
             {
-                intFlag = 0;
+                intAlreadyListed = 0;
 
                 f_fileInfo = new FileInfo(strFlNm);
                 if (dgvNsfFile.RowCount > 0)
@@ -322,13 +320,13 @@ namespace LotusNotesToMbox.Controls
                         {
                             string strError = (f_fileInfo.FullName + " Already Selected");
                             Gadgets.Util.ShowAlert("Error", strError);
-                            intFlag = 1;
+                            intAlreadyListed = 1;
                         }
                     }
                 }
 
 
-                if (intFlag == 0)
+                if (intAlreadyListed == 0)
                 {
 
                     f_rowNumber = dgvNsfFile.Rows.Add();
@@ -336,7 +334,7 @@ namespace LotusNotesToMbox.Controls
                     dgvNsfFile.Rows[f_rowNumber].Cells[0].Value = f_fileInfo.FullName;
                     // The counter belongs to this screen, so "Files:" counts its own rows.
                     lblFileCount.Text = (++g_intFileCount).ToString();
-                    intFlag = 0;
+                    intAlreadyListed = 0;
                 }
 
             }
@@ -702,7 +700,7 @@ namespace LotusNotesToMbox.Controls
             }
         }
 
-        private void ConvertNSFExec(Object ThreadPool)
+        private void ConvertNSFExec(Object state)
         {
             try
             {
@@ -710,7 +708,7 @@ namespace LotusNotesToMbox.Controls
                 {
 
 
-                    ThreadPoolData data = (ThreadPoolData)ThreadPool;
+                    ThreadPoolData data = (ThreadPoolData)state;
                     string p_strNsfFilePath = data.m_NSFPath;
                     string p_strDestPathToSave = data.m_DestPath;
                     NSFReader objNSFReader = data.m_objNSFReader;
@@ -719,14 +717,14 @@ namespace LotusNotesToMbox.Controls
                     // example "C:\data\Mail.nsf" gives "Mail". With no dot, Remove(-1) throws; the catch
                     // below shows the message, and finally still decrements the count.
                     int i = p_strNsfFilePath.LastIndexOf(Path.DirectorySeparatorChar);
-                    string input = p_strNsfFilePath.Substring(i + 1);
-                    int pos = input.LastIndexOf('.');
-                    string r = input.Remove(pos);
+                    string fileName = p_strNsfFilePath.Substring(i + 1);
+                    int pos = fileName.LastIndexOf('.');
+                    string nsfName = fileName.Remove(pos);
 
                     // These MessageClassNSF fields are thread-static, so each worker keeps its own
                     // name and destination while other files convert beside it.
-                    MessageClassNSF.NsfName = r;
-                    String pathstring = System.IO.Path.Combine(p_strDestPathToSave.ToString(), r);
+                    MessageClassNSF.NsfName = nsfName;
+                    String pathstring = System.IO.Path.Combine(p_strDestPathToSave.ToString(), nsfName);
                     string newpath = null;
                     // An existing output folder is never reused. Suffixes 1 to 100 are tried in
                     // order, for example "Mail_Exported_On_1_dt_", then "Mail_Exported_On_2_dt_".
@@ -735,7 +733,7 @@ namespace LotusNotesToMbox.Controls
                         for (int count = 1; count <= 100; count++)
                         {
                             newpath = null;
-                            newpath = r + "_Exported_On_" + count + "_dt_";
+                            newpath = nsfName + "_Exported_On_" + count + "_dt_";
                             pathstring = System.IO.Path.Combine(p_strDestPathToSave.ToString(), newpath);
 
                             // If all 100 names exist, the last candidate is kept. CreateDirectory
